@@ -170,7 +170,7 @@ public class ServerHandler : MonoBehaviour
 				if(responseData != null)
 				{
 					// A missing or unparsable flag leaves needToDoPlayerLogin false.
-					bool.TryParse(GameModel.instance.TryGettingResponseData(responseData,"needToDoPlayerLogin"),out this.needToDoPlayerLogin);
+					bool.TryParse(TryGettingResponseData(responseData,"needToDoPlayerLogin"),out this.needToDoPlayerLogin);
 					GameModel.instance.serverVars.LoadServerVarsFromServer(responseData);
 					print("Server vars loaded, latest version:" + GameModel.instance.serverVars.latestVersion);
 					this.serverVarsLoaded = true;

@@ -1,0 +1,4 @@
+public static class Example
+{
+	public static void Main(string[] iArgs) {}
+}

@@ -1,0 +1,6 @@
+// The host's part of the scene: Play objects and their blank placeholder prefabs, built in code.
+using UnityEngine;
+
+public static partial class Scene
+{
+}

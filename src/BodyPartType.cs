@@ -1,0 +1,10 @@
+public enum BodyPartType
+{
+	None,
+	Head,
+	Body,
+	LeftHand,
+	RightHand,
+	LeftFoot,
+	RightFoot,
+}

@@ -1,0 +1,8 @@
+public enum BossID
+{
+	BossJoeTeacher,
+	BossJack,
+	BossCustom,
+	BossEdit,
+	None,
+}

@@ -1,0 +1,9 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class Localization
+{
+	public static string GetLocalizedString(int iStringID) { return default; }
+}

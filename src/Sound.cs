@@ -1,0 +1,6 @@
+public enum Sound
+{
+	soundPurchase,
+	soundPunch1,
+	soundPunch2,
+}

@@ -1,0 +1,5 @@
+public enum WeaponLevel
+{
+	Level1,
+	Level2,
+}

@@ -1,0 +1,6 @@
+public enum WoundID
+{
+	NoWound,
+	Bruise,
+	Cut,
+}

@@ -1,0 +1,9 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class EZAnimation
+{
+	public enum EASING_TYPE { QuadraticIn, Spring }
+}

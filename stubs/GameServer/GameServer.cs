@@ -1,0 +1,4 @@
+public static class GameServer
+{
+	public static void Main(string[] iArgs) {}
+}
