@@ -61,7 +61,7 @@ public class IAPHandler : MonoBehaviour
 		}
 		else
 		{
-			
+			StartCoroutine(RefreshAmazonUserId());
 		}
 	}
 	

@@ -1,10 +1,17 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
+// Stands in for the Prime31 Google Play billing plug-in's purchase record (GooglePurchase).
 public class GooglePurchase
 {
-	public string orderId { get; set; }
-	public string productId { get; set; }
+	public string orderId { get; private set; }
+	public string productId { get; private set; }
+
+	public GooglePurchase(string iOrderId, string iProductId)
+	{
+		orderId = iOrderId;
+		productId = iProductId;
+	}
+
+	public override string ToString()
+	{
+		return "<GooglePurchase> orderId: " + orderId + ", productId: " + productId;
+	}
 }

@@ -1,8 +1,10 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
+// Stands in for the Prime31 Google Play billing plug-in's product details (GoogleSkuInfo).
 public class GoogleSkuInfo
 {
+	public string productId { get; private set; }
+
+	public GoogleSkuInfo(string iProductId)
+	{
+		productId = iProductId;
+	}
 }
