@@ -24,6 +24,7 @@ public class GoogleIAB
 		GoogleIABManager.queryInventorySucceeded(new List<GooglePurchase>(inventory), skuInfos);
 	}
 
+	// the stand-in signs nothing, so it has nothing to verify
 	public static void setAutoVerifySignatures(bool shouldVerify)
 	{
 	}
