@@ -3,16 +3,73 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-public class PlayScene
+/// <summary>
+/// The play scene: holds the boss handler, the touch controller, the cameras and the current stage,
+/// and spawns the player's last selected boss at start.
+/// </summary>
+public class PlayScene : MonoBehaviour
 {
 	public static PlayScene instance;
+
+	public BossHandler bossHandler;
+	public PlaySceneController playSceneController;
 	public Camera mainCamera;
 	public Camera HUDCamera;
-	public BossScript GetBoss() { return default; }
-	public BossScript GetCurrentBoss() { return default; }
-	public void ResetBossFromBeingTooFar() { }
-	public bool IsStageLoading() { return default; }
-	public Stage GetCurrentStage() { return default; }
-	public void swapDraggableObject(DraggableObject iOld, DraggableObject iNew) { }
-	public void InstantiateManagedGO(GameObject iPrefab, Vector3 iPosition, Quaternion iRotation) { }
+	public Stage currentStage;
+
+	private List<GameObject> managedGOs = new List<GameObject>();
+
+	void Awake()
+	{
+		instance = this;
+	}
+
+	void Start()
+	{
+		// With no current boss this spawns PlayerInfo.lastSelectedBoss at the stage's spawn point.
+		bossHandler.ResetBosses(false);
+	}
+
+	public BossScript GetBoss()
+	{
+		return bossHandler.GetBoss();
+	}
+
+	public BossScript GetCurrentBoss()
+	{
+		return bossHandler.GetCurrentBoss();
+	}
+
+	public void ResetBossFromBeingTooFar()
+	{
+		bossHandler.RememberBossHP();
+		bossHandler.ResetBosses(false);
+	}
+
+	/// <summary>
+	/// A stage is loading until one is set.
+	/// </summary>
+	public bool IsStageLoading()
+	{
+		return currentStage == null;
+	}
+
+	public Stage GetCurrentStage()
+	{
+		return currentStage;
+	}
+
+	public void swapDraggableObject(DraggableObject iOld, DraggableObject iNew)
+	{
+		playSceneController.SwapDraggableObject(iOld, iNew);
+	}
+
+	/// <summary>
+	/// Instantiates iPrefab and keeps it with the scene's other managed objects.
+	/// </summary>
+	public void InstantiateManagedGO(GameObject iPrefab, Vector3 iPosition, Quaternion iRotation)
+	{
+		managedGOs.RemoveAll(go => go == null);
+		managedGOs.Add(Instantiate(iPrefab, iPosition, iRotation) as GameObject);
+	}
 }
