@@ -1,8 +1,19 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
+/// <summary>
+/// Items of the bank menu; those sold as IAPs are named exactly like their IAPItem.
+/// </summary>
 public enum BankItemID
 {
+	Coins1,
+	Coins2,
+	Coins3,
+	Coins4,
+	Coins5,
+	Coins6,
+	Diamonds1,
+	Diamonds2,
+	Diamonds3,
+	Diamonds4,
+	Diamonds5,
+	Diamonds6,
+	FreeDiamonds,
 }

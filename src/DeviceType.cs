@@ -1,8 +1,10 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
+/// <summary>
+/// The kinds of device the game runs on, sent with the player login.
+/// </summary>
 public enum DeviceType
 {
+	IPhone,
+	IPad,
+	Android,
+	Other,
 }

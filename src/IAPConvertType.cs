@@ -1,9 +1,8 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
+/// <summary>
+/// What led to a purchase, logged with it.
+/// </summary>
 public enum IAPConvertType
 {
+	Bank,
 	Restore,
 }

@@ -1,8 +1,9 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
+/// <summary>
+/// Where coins and diamonds came from; the names are the server's income keys.
+/// </summary>
 public enum IncomeType
 {
+	IAP,
+	DailyReward,
+	Crown,
 }
