@@ -1,6 +1,2 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
+// Stand-in for EZ GUI's input delegate type (UIButton.AddInputDelegate).
 public delegate void EZInputDelegate(ref POINTER_INFO ptr);

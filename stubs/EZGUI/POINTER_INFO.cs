@@ -1,10 +1,6 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
+// Stand-in for EZ GUI's POINTER_INFO: what an input delegate receives.
 public struct POINTER_INFO
 {
-	public enum INPUT_EVENT { TAP }
-	public POINTER_INFO.INPUT_EVENT evt;
+	public enum INPUT_EVENT { NO_CHANGE, PRESS, RELEASE, TAP }
+	public INPUT_EVENT evt;
 }

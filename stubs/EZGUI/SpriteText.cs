@@ -1,11 +1,16 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
+// Stand-in for EZ GUI's SpriteText: a text label holding its text, colour and font.
 using UnityEngine;
 
 public class SpriteText : MonoBehaviour
 {
-	public string Text { get; set; }
-	public Color Color { get; set; }
-	public void SetFont(TextAsset fontDef, Material fontMaterial) { }
+	public string Text = "";
+	public Color Color = Color.white;
+	public TextAsset font;
+	public Material fontMaterial;
+
+	public void SetFont(TextAsset iFontDef, Material iFontMaterial)
+	{
+		font = iFontDef;
+		fontMaterial = iFontMaterial;
+	}
 }
