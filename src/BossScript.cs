@@ -22,6 +22,7 @@ public class BossScript : MonoBehaviour
 	private float maxHP;
 	private bool isDead;
 	private int draggedPartCount;
+	private int woundSequence;
 
 	public bool isBossDrasticEffect;
 	public bool isHopping;
@@ -183,24 +184,25 @@ public class BossScript : MonoBehaviour
 	// The parts look more beaten up as the HP goes down.
 	private void UpdateWoundSequence()
 	{
-		int sequence = 0;
+		woundSequence = 0;
 		if (maxHP > 0)
 		{
-			sequence = (int)((1f - currentHP / maxHP) * MAX_WOUND_SEQUENCE);
+			woundSequence = (int)((1f - currentHP / maxHP) * MAX_WOUND_SEQUENCE);
 		}
-		sequence = Math.Max(0, Math.Min(MAX_WOUND_SEQUENCE, sequence));
+		woundSequence = Math.Max(0, Math.Min(MAX_WOUND_SEQUENCE, woundSequence));
 		foreach (BodyPart part in GetParts())
 		{
-			part.SetWoundSequence(sequence);
+			part.SetWoundSequence(woundSequence);
 		}
 	}
 
+	// The expression's level is how beaten up the boss looks.
 	private void SetHeadExpression(BossExpression iExpression)
 	{
 		BodyPartHead headPart = head as BodyPartHead;
 		if (headPart != null && headPart.expressionSprite != null)
 		{
-			headPart.SetExpression(iExpression, 0);
+			headPart.SetExpression(iExpression, woundSequence);
 		}
 	}
 
