@@ -1,0 +1,92 @@
+// Stand-in for Unity's WWW and WWWForm: real HTTP in the background (System.Net.Http), file:// read from disk.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Http;
+using System.Text;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+	public class WWWForm
+	{
+		internal List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
+
+		public WWWForm() { }
+		public void AddField(string iFieldName, string iValue) { fields.Add(new KeyValuePair<string, string>(iFieldName, iValue)); }
+		public void AddField(string iFieldName, int iValue) { AddField(iFieldName, iValue.ToString()); }
+	}
+
+	/// <summary>
+	/// Setting: when the environment variable GH_SERVER_URL is set (e.g. "http://127.0.0.1:5123/"), a URL starting
+	/// with https://www.game-server.example/ goes to that address instead (read at each request).
+	/// </summary>
+	public class WWW : IDisposable
+	{
+		const string SERVER_URL = "https://www.game-server.example/";
+		static readonly HttpClient client = new HttpClient();
+
+		readonly Task request;
+		byte[] data;
+		string failure;
+
+		public WWW(string iUrl) : this(iUrl, null) { }
+
+		public WWW(string iUrl, WWWForm iForm)
+		{
+			url = iUrl;
+			request = Task.Run(() => Fetch(iForm));
+		}
+
+		public string url { get; private set; }
+		public bool isDone { get { return request.IsCompleted; } }
+		/// <summary>Null on success; the failure's message, or "code reason" for an HTTP error.</summary>
+		public string error { get { return isDone ? failure : null; } }
+		public byte[] bytes { get { return isDone && data != null ? data : new byte[0]; } }
+		public string text { get { return Encoding.UTF8.GetString(bytes); } }
+
+		/// <summary>A new texture of the downloaded image each time (8x8 when it is not an image, as in Unity).</summary>
+		public Texture2D texture
+		{
+			get
+			{
+				Texture2D made = new Texture2D(2, 2);
+				LoadImageIntoTexture(made);
+				return made;
+			}
+		}
+
+		public void LoadImageIntoTexture(Texture2D iTexture)
+		{
+			if (!iTexture.LoadImage(bytes)) iTexture.Resize(8, 8);
+		}
+
+		public void Dispose() { }
+
+		/// <summary>Spaces as '+', like Unity.</summary>
+		public static string EscapeURL(string iText) { return WebUtility.UrlEncode(iText); }
+
+		async Task Fetch(WWWForm iForm)
+		{
+			try
+			{
+				string target = url;
+				string server = Environment.GetEnvironmentVariable("GH_SERVER_URL");
+				if (!string.IsNullOrEmpty(server) && target.StartsWith(SERVER_URL)) target = server.TrimEnd('/') + "/" + target.Substring(SERVER_URL.Length);
+				if (target.StartsWith("file://"))
+				{
+					data = await File.ReadAllBytesAsync(new Uri(target).LocalPath);
+					return;
+				}
+				HttpResponseMessage response = iForm == null ? await client.GetAsync(target) : await client.PostAsync(target, new FormUrlEncodedContent(iForm.fields));
+				data = await response.Content.ReadAsByteArrayAsync();
+				if (!response.IsSuccessStatusCode) failure = (int)response.StatusCode + " " + response.ReasonPhrase;
+			}
+			catch (Exception e)
+			{
+				failure = e.Message;
+			}
+		}
+	}
+}
