@@ -133,6 +133,19 @@ namespace UnityEngine
 		/// <summary>Sets the touches that Input reports (they stay until the next call).</summary>
 		public static void SetTouches(params Touch[] iTouches) { Input.touches = iTouches ?? new Touch[0]; }
 
+		/// <summary>What the OS sends when the app goes to the background (true) or comes back (false): OnApplicationPause to the live scripts.</summary>
+		public static void ApplicationPause(bool iPaused)
+		{
+			foreach (MonoBehaviour b in LiveBehaviours()) if (b.live) Send(b, "OnApplicationPause", iPaused);
+		}
+
+		// Removes that very item (Object's == treats every destroyed object as equal).
+		internal static void RemoveFrom<T>(List<T> iList, T iItem) where T : class
+		{
+			int i = iList.FindIndex(x => ReferenceEquals(x, iItem));
+			if (i >= 0) iList.RemoveAt(i);
+		}
+
 		// Physics messages also reach disabled scripts, as in Unity.
 		static void SendPhysics(GameObject iSelf, string iMessage, object iArgument)
 		{
@@ -156,7 +169,7 @@ namespace UnityEngine
 		/// <summary>A message method by name (private ones too), the most derived first; null if none.</summary>
 		internal static MethodInfo FindMethod(Type iType, string iName, int iMaxParameters)
 		{
-			string key = iType.FullName + "." + iName;
+			string key = iType.FullName + "." + iName + iMaxParameters;
 			MethodInfo found;
 			if (methods.TryGetValue(key, out found)) return found;
 			for (Type t = iType; found == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
@@ -286,9 +299,9 @@ namespace UnityEngine
 				{
 					foreach (Component c in g.components) c.destroyed = true;
 					g.destroyed = true;
-					scene.Remove(g);
+					RemoveFrom(scene, g);
 				}
-				if (root.transform.parent != null) root.transform.parent.children.Remove(root.transform);
+				if (root.transform.parent != null) RemoveFrom(root.transform.parent.children, root.transform);
 			}
 			else if (iObject is Component && !(iObject is Transform))
 			{
@@ -296,7 +309,7 @@ namespace UnityEngine
 				MonoBehaviour b = c as MonoBehaviour;
 				if (b != null && b.live) { b.live = false; Send(b, "OnDisable"); }
 				if (b != null && b.awoken) Send(b, "OnDestroy");
-				c.gameObject.components.Remove(c);
+				RemoveFrom(c.gameObject.components, c);
 			}
 			iObject.destroyed = true;
 			foreach (Routine r in routines) if (r.owner.destroyed) r.done = true;
@@ -313,7 +326,7 @@ namespace UnityEngine
 				return asset;
 			}
 			GameObject source = iOriginal is Component ? ((Component)iOriginal).gameObject : (GameObject)iOriginal;
-			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
+			Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
 			copying = true;
 			GameObject copy = CopyObject(source, map);
 			copying = false;

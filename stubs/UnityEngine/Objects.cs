@@ -243,7 +243,7 @@ namespace UnityEngine
 		{
 			Vector3 pos = position, scale = lossyScale;
 			Quaternion rot = rotation;
-			if (parentTransform != null) parentTransform.children.Remove(this);
+			if (parentTransform != null) Host.RemoveFrom(parentTransform.children, this);
 			parentTransform = iParent;
 			if (iParent != null) iParent.children.Add(this);
 			if (iWorldPositionStays)
