@@ -37,6 +37,7 @@ namespace UnityEngine
 		internal static List<Routine> routines = new List<Routine>();
 		internal static List<KeyValuePair<Object, double>> pendingDestroys = new List<KeyValuePair<Object, double>>();
 		static bool copying;
+		static string dataFolder;
 		static Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
 
 		/// <summary>Empties the scene and the Resources registry, clears input, sounds and the clock, and puts Application, SystemInfo and Screen back to their defaults.</summary>
@@ -55,7 +56,9 @@ namespace UnityEngine
 			Time.frameCount = 0;
 			Time.fixedDeltaTime = 0.02f;
 			Application.platform = RuntimePlatform.Android;
-			Application.persistentDataPath = Directory.CreateTempSubdirectory("engine-").FullName;
+			if (dataFolder != null && Directory.Exists(dataFolder)) Directory.Delete(dataFolder, true);
+			dataFolder = Directory.CreateTempSubdirectory("engine-").FullName;
+			Application.persistentDataPath = dataFolder;
 			Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 			SystemInfo.deviceUniqueIdentifier = "test-device-id";
 			Screen.width = 960;
