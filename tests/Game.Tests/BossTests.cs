@@ -11,6 +11,8 @@ public class BossTests
 		Scene.BuildGameModel();
 		GameModel.instance.playerInfo.lastSelectedBoss = iLastSelected;
 		PlayScene playScene = Scene.BuildPlayScene();
+		// The boss spawns in PlayScene's Start; its parts start on the frame after.
+		Host.Frame();
 		Host.Frame();
 		return playScene;
 	}
