@@ -16,6 +16,8 @@ public class BossScript : MonoBehaviour
 	private const float DRAMATIC_KILL_DAMAGE = 10f;
 	// The most beaten-up look; parts without that sprite fall back to a lower one.
 	private const int MAX_WOUND_SEQUENCE = 3;
+	// How long the tears of one cry run, in seconds.
+	private const float TEARS_TIME = 3f;
 
 	public BossID bossID;
 	public float currentHP;
@@ -220,7 +222,7 @@ public class BossScript : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Tears run from the head; a boss already crying is not given more.
+	/// Tears run from the head for a while; a boss already crying is not given more.
 	/// </summary>
 	public void PlayBossCryAction()
 	{
@@ -228,6 +230,7 @@ public class BossScript : MonoBehaviour
 		{
 			tearsGO = Instantiate(psTearsPrefab, head.transform.position, Quaternion.identity) as GameObject;
 			tearsGO.transform.parent = head.transform;
+			Destroy(tearsGO, TEARS_TIME);
 		}
 		SetHeadExpression(BossExpression.Cry);
 	}

@@ -240,4 +240,20 @@ public class BossTests
 		Host.Run(2f, 1f);
 		Assert.False(drag.isBeingDragged);
 	}
+
+	[Fact]
+	public void SeveredHeadIsLetGoAndAttachedAgain()
+	{
+		StartPlay();
+		BossScript boss = Boss;
+		HingeJoint neck = boss.head.GetComponent<HingeJoint>();
+		boss.SeverBossLimb(BodyPartType.Head, new Vector3(5, 0, 0), false);
+		Assert.Null(neck.connectedBody);
+		Assert.Equal(5f, boss.head.rigidbody.velocity.x);
+
+		boss.head.transform.position = new Vector3(4, 4, -0.5f);
+		boss.AttachBossLimbs();
+		Assert.Same(boss.body.rigidbody, neck.connectedBody);
+		Assert.Equal(new Vector3(0, 1.2f, -0.5f), boss.head.transform.position);
+	}
 }
