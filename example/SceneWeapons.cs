@@ -3,4 +3,138 @@ using UnityEngine;
 
 public static partial class Scene
 {
+	/// <summary>The pitchfork's manager (the current one), with its three prefabs: 2 pitchforks at level 0, 3 at level 1.</summary>
+	public static PitchforkWeaponManager BuildPitchforkManager()
+	{
+		PitchforkWeaponManager manager = new GameObject("PitchforkWeaponManager").AddComponent<PitchforkWeaponManager>();
+		manager.weaponPrefab = BuildPitchforkPrefab("Pitchfork");
+		manager.pitchfork2Prefab = BuildPitchforkPrefab("Pitchfork2");
+		manager.pitchfork3Prefab = BuildPitchforkPrefab("Pitchfork3");
+		manager.weaponID = WeaponID.Pitchfork;
+		manager.maximumCount = new int[]{2, 3};
+		manager.tapToAutoAim = true;
+		return manager;
+	}
+
+	/// <summary>A manager (the current one) that makes one weapon at a time from iWeaponPrefab.</summary>
+	public static WeaponManager BuildWeaponManager(GameObject iWeaponPrefab)
+	{
+		WeaponManager manager = new GameObject("WeaponManager").AddComponent<WeaponManager>();
+		manager.weaponPrefab = iWeaponPrefab;
+		manager.weaponID = iWeaponPrefab.GetComponent<WeaponScript>().weaponID;
+		return manager;
+	}
+
+	public static GameObject BuildPitchforkPrefab(string iName)
+	{
+		PitchforkWeaponScript pitchfork = NewWeaponPrefab<PitchforkWeaponScript>(iName, WeaponID.Pitchfork);
+		pitchfork.tip = NewChild(pitchfork.gameObject, "tip");
+		pitchfork.bloodStringName = "PitchforkBlood";
+
+		pitchfork.bloodPrefab = Host.NewPrefab("Blood");
+		AddSprite(pitchfork.bloodPrefab, "PitchforkBlood1", "PitchforkBlood2", "PitchforkBlood3");
+		pitchfork.bloodPrefab.AddComponent<AutoDestroyObject>().destroyTime = 10f;
+
+		pitchfork.fakePitchforkPrefab = Host.NewPrefab("FakePitchfork");
+		AddSprite(pitchfork.fakePitchforkPrefab, "Pitchfork");
+		pitchfork.fakePitchforkPrefab.AddComponent<Rigidbody>().isKinematic = true;
+		pitchfork.fakePitchforkPrefab.AddComponent<BoxCollider>();
+		pitchfork.fakePitchforkPrefab.AddComponent<DraggableObject>();
+		return pitchfork.gameObject;
+	}
+
+	public static GameObject BuildPlankPrefab()
+	{
+		PlankWeaponScript plank = NewWeaponPrefab<PlankWeaponScript>("Plank", WeaponID.Plank);
+		NewChild(plank.gameObject, "spike").AddComponent<BoxCollider>();
+		plank.hitSound = NewClip("PlankHit");
+		return plank.gameObject;
+	}
+
+	public static GameObject BuildPipePrefab()
+	{
+		PipeWeaponScript pipe = NewWeaponPrefab<PipeWeaponScript>("Pipe", WeaponID.Pipe);
+		NewChild(pipe.gameObject, "WaterPS").AddComponent<ParticleSystem>();
+		pipe.crankOff = NewChild(pipe.gameObject, "crankOff");
+		AddSprite(pipe.crankOff, "CrankOff");
+		pipe.crankOn = NewChild(pipe.gameObject, "crankOn");
+		AddSprite(pipe.crankOn, "CrankOn");
+		pipe.gameObject.AddComponent<AudioRepeatScript>().repeatSound = NewClip("Water");
+		return pipe.gameObject;
+	}
+
+	public static GameObject BuildPepperSprayPrefab()
+	{
+		PepperSprayWeaponScript spray = NewWeaponPrefab<PepperSprayWeaponScript>("PepperSpray", WeaponID.PepperSpray);
+		spray.sprayPS = NewChild(spray.gameObject, "SprayPS").AddComponent<ParticleSystem>();
+		spray.button = NewChild(spray.gameObject, "button");
+		spray.spraySound = NewClip("Spray");
+		spray.collider.isTrigger = true;
+		spray.rigidbody.isKinematic = true;
+		spray.explosionForce = 5f;
+		return spray.gameObject;
+	}
+
+	public static GameObject BuildPassThroughPrefab()
+	{
+		PassThroughWeaponScript weapon = NewWeaponPrefab<PassThroughWeaponScript>("PassThrough", WeaponID.PassThrough);
+		weapon.collider.isTrigger = true;
+		return weapon.gameObject;
+	}
+
+	public static GameObject BuildPlatesPrefab()
+	{
+		return NewWeaponPrefab<PlatesWeaponScript>("Plates", WeaponID.Plates).gameObject;
+	}
+
+	// A weapon prefab: sprite, body, box collider, a drag handle, the script, a hit effect per level
+	// and a hit sound.
+	private static T NewWeaponPrefab<T>(string iName, WeaponID iWeaponID) where T : WeaponScript
+	{
+		GameObject go = Host.NewPrefab(iName);
+		AddSprite(go, iName);
+		go.AddComponent<Rigidbody>().mass = 1f;
+		go.AddComponent<BoxCollider>();
+		go.AddComponent<DraggableObject>();
+
+		T weapon = go.AddComponent<T>();
+		weapon.weaponID = iWeaponID;
+		weapon.explosionPSOnBossPrefab = new GameObject[]{Host.NewPrefab("PS_" + iName + "Hit"), Host.NewPrefab("PS_" + iName + "Hit2")};
+		weapon.explosionRadius = 1f;
+		weapon.explosionForce = 100f;
+		weapon.explosionTorque = 10f;
+		weapon.collideBossSounds = new AudioClip[]{NewClip(iName + "HitBoss")};
+
+		MeleeWeaponScript melee = weapon as MeleeWeaponScript;
+		if(melee != null)
+		{
+			melee.explosionPSOnWallPrefab = new GameObject[]{Host.NewPrefab("PS_" + iName + "Wall"), Host.NewPrefab("PS_" + iName + "Wall2")};
+			melee.collideWallSounds = new AudioClip[]{NewClip(iName + "HitWall")};
+		}
+		return weapon;
+	}
+
+	private static GameObject NewChild(GameObject iParent, string iName)
+	{
+		GameObject child = Host.NewPrefab(iName);
+		child.transform.parent = iParent.transform;
+		child.transform.localPosition = Vector3.zero;
+		return child;
+	}
+
+	// Sprite id 0 reads as "no such sprite", so a blank name comes first.
+	private static void AddSprite(GameObject iGO, params string[] iSpriteNames)
+	{
+		tk2dSprite sprite = iGO.AddComponent<tk2dSprite>();
+		sprite.spriteNames.Add("");
+		sprite.spriteNames.AddRange(iSpriteNames);
+		sprite.spriteId = 1;
+	}
+
+	private static AudioClip NewClip(string iName)
+	{
+		AudioClip clip = new AudioClip();
+		clip.name = iName;
+		return clip;
+	}
 }

@@ -1,8 +1,8 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
+/// <summary>
+/// Base of the weapons that break into shards; it adds nothing to WeaponScript.
+/// </summary>
 public class ShardMakerWeaponScript : WeaponScript
 {
 }

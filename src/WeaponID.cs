@@ -1,9 +1,10 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
 public enum WeaponID
 {
 	None,
+	Pitchfork,
+	Plank,
+	Pipe,
+	PepperSpray,
+	PassThrough,
+	Plates,
 }

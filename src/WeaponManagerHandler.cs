@@ -1,10 +1,58 @@
-using System;
+using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using UnityEngine;
 
+/// <summary>
+/// Makes weapons and keeps the live ones in the order they were made, so the oldest of a kind can
+/// make room for a new one.
+/// </summary>
 public class WeaponManagerHandler
 {
-	public static GameObject InstantiateWeapon(GameObject iWeaponPrefab) { return default; }
-	public static void RemoveWeaponGO(WeaponID iWeaponID, float iDestroyTime) { }
+	private static List<WeaponScript> liveWeapons = new List<WeaponScript>();
+
+	public static GameObject InstantiateWeapon(GameObject iWeaponPrefab)
+	{
+		if(iWeaponPrefab == null)
+		{
+			return null;
+		}
+
+		GameObject go = Object.Instantiate(iWeaponPrefab) as GameObject;
+		liveWeapons.Add(go.GetComponent<WeaponScript>());
+
+		return go;
+	}
+
+	/// <summary>
+	/// Removes the oldest live weapon of that ID after iDestroyTime (at once if 0). Its manager has
+	/// counted it off already, so it goes without telling the manager.
+	/// </summary>
+	public static void RemoveWeaponGO(WeaponID iWeaponID, float iDestroyTime)
+	{
+		liveWeapons.RemoveAll(ws => ws == null);
+
+		WeaponScript oldest = liveWeapons.Find(ws => ws.weaponID == iWeaponID);
+		if(oldest == null)
+		{
+			return;
+		}
+
+		liveWeapons.Remove(oldest);
+		oldest.destroyWeaponDelegate = null;
+
+		if(iDestroyTime > 0)
+		{
+			oldest.StartCoroutine(DestroyWeaponGOSoon(oldest.gameObject, iDestroyTime));
+		}
+		else
+		{
+			Object.Destroy(oldest.gameObject);
+		}
+	}
+
+	private static IEnumerator DestroyWeaponGOSoon(GameObject iWeaponGO, float iDestroyTime)
+	{
+		yield return new WaitForSeconds(iDestroyTime);
+		Object.Destroy(iWeaponGO);
+	}
 }
