@@ -47,7 +47,7 @@ public static partial class Scene
 	{
 		PlankWeaponScript plank = NewWeaponPrefab<PlankWeaponScript>("Plank", WeaponID.Plank);
 		NewChild(plank.gameObject, "spike").AddComponent<BoxCollider>();
-		plank.hitSound = NewClip("PlankHit");
+		plank.hitSound = new AudioClip("PlankHit");
 		return plank.gameObject;
 	}
 
@@ -59,7 +59,7 @@ public static partial class Scene
 		AddSprite(pipe.crankOff, "CrankOff");
 		pipe.crankOn = NewChild(pipe.gameObject, "crankOn");
 		AddSprite(pipe.crankOn, "CrankOn");
-		pipe.gameObject.AddComponent<AudioRepeatScript>().repeatSound = NewClip("Water");
+		pipe.gameObject.AddComponent<AudioRepeatScript>().repeatSound = new AudioClip("Water");
 		return pipe.gameObject;
 	}
 
@@ -68,7 +68,7 @@ public static partial class Scene
 		PepperSprayWeaponScript spray = NewWeaponPrefab<PepperSprayWeaponScript>("PepperSpray", WeaponID.PepperSpray);
 		spray.sprayPS = NewChild(spray.gameObject, "SprayPS").AddComponent<ParticleSystem>();
 		spray.button = NewChild(spray.gameObject, "button");
-		spray.spraySound = NewClip("Spray");
+		spray.spraySound = new AudioClip("Spray");
 		spray.collider.isTrigger = true;
 		spray.rigidbody.isKinematic = true;
 		spray.explosionForce = 5f;
@@ -103,13 +103,13 @@ public static partial class Scene
 		weapon.explosionRadius = 1f;
 		weapon.explosionForce = 100f;
 		weapon.explosionTorque = 10f;
-		weapon.collideBossSounds = new AudioClip[]{NewClip(iName + "HitBoss")};
+		weapon.collideBossSounds = new AudioClip[]{new AudioClip(iName + "HitBoss")};
 
 		MeleeWeaponScript melee = weapon as MeleeWeaponScript;
 		if(melee != null)
 		{
 			melee.explosionPSOnWallPrefab = new GameObject[]{Host.NewPrefab("PS_" + iName + "Wall"), Host.NewPrefab("PS_" + iName + "Wall2")};
-			melee.collideWallSounds = new AudioClip[]{NewClip(iName + "HitWall")};
+			melee.collideWallSounds = new AudioClip[]{new AudioClip(iName + "HitWall")};
 		}
 		return weapon;
 	}
@@ -129,12 +129,5 @@ public static partial class Scene
 		sprite.spriteNames.Add("");
 		sprite.spriteNames.AddRange(iSpriteNames);
 		sprite.spriteId = 1;
-	}
-
-	private static AudioClip NewClip(string iName)
-	{
-		AudioClip clip = new AudioClip();
-		clip.name = iName;
-		return clip;
 	}
 }
