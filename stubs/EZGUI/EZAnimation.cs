@@ -81,7 +81,7 @@ public class EZAnimation : MonoBehaviour
 		{
 			case ANIM_TYPE.Position: return t.localPosition;
 			case ANIM_TYPE.Scale: return t.localScale;
-			case ANIM_TYPE.Rotation: return end; // pending the engine's Transform.localEulerAngles
+			case ANIM_TYPE.Rotation: return t.localEulerAngles;
 			default: return new Vector3(GetColor().a, 0, 0);
 		}
 	}
@@ -93,12 +93,13 @@ public class EZAnimation : MonoBehaviour
 		{
 			case ANIM_TYPE.Position: t.localPosition = iValue; break;
 			case ANIM_TYPE.Scale: t.localScale = iValue; break;
-			case ANIM_TYPE.Rotation: t.localRotation = Quaternion.Euler(iValue); break;
+			case ANIM_TYPE.Rotation: t.localEulerAngles = iValue; break;
 			default:
 				Color color = GetColor();
 				color.a = iValue.x;
 				tk2dSprite sprite = gameObject.GetComponent<tk2dSprite>();
 				if (sprite != null) sprite.color = color;
+				else if (gameObject.renderer != null) gameObject.renderer.material.color = color;
 				break;
 		}
 	}
@@ -108,6 +109,7 @@ public class EZAnimation : MonoBehaviour
 	{
 		tk2dSprite sprite = gameObject.GetComponent<tk2dSprite>();
 		if (sprite != null) return sprite.color;
+		if (gameObject.renderer != null) return gameObject.renderer.material.color;
 		return Color.white;
 	}
 }
