@@ -28,15 +28,15 @@ public static partial class Scene
 	public static GameObject BuildPitchforkPrefab(string iName)
 	{
 		PitchforkWeaponScript pitchfork = NewWeaponPrefab<PitchforkWeaponScript>(iName, WeaponID.Pitchfork);
-		pitchfork.tip = NewChild(pitchfork.gameObject, "tip");
+		pitchfork.tip = NewWeaponChild(pitchfork.gameObject, "tip");
 		pitchfork.bloodStringName = "PitchforkBlood";
 
 		pitchfork.bloodPrefab = Host.NewPrefab("Blood");
-		AddSprite(pitchfork.bloodPrefab, "PitchforkBlood1", "PitchforkBlood2", "PitchforkBlood3");
+		AddWeaponSprite(pitchfork.bloodPrefab, "PitchforkBlood1", "PitchforkBlood2", "PitchforkBlood3");
 		pitchfork.bloodPrefab.AddComponent<AutoDestroyObject>().destroyTime = 10f;
 
 		pitchfork.fakePitchforkPrefab = Host.NewPrefab("FakePitchfork");
-		AddSprite(pitchfork.fakePitchforkPrefab, "Pitchfork");
+		AddWeaponSprite(pitchfork.fakePitchforkPrefab, "Pitchfork");
 		pitchfork.fakePitchforkPrefab.AddComponent<Rigidbody>().isKinematic = true;
 		pitchfork.fakePitchforkPrefab.AddComponent<BoxCollider>();
 		pitchfork.fakePitchforkPrefab.AddComponent<DraggableObject>();
@@ -46,7 +46,7 @@ public static partial class Scene
 	public static GameObject BuildPlankPrefab()
 	{
 		PlankWeaponScript plank = NewWeaponPrefab<PlankWeaponScript>("Plank", WeaponID.Plank);
-		NewChild(plank.gameObject, "spike").AddComponent<BoxCollider>();
+		NewWeaponChild(plank.gameObject, "spike").AddComponent<BoxCollider>();
 		plank.hitSound = new AudioClip("PlankHit");
 		return plank.gameObject;
 	}
@@ -54,11 +54,11 @@ public static partial class Scene
 	public static GameObject BuildPipePrefab()
 	{
 		PipeWeaponScript pipe = NewWeaponPrefab<PipeWeaponScript>("Pipe", WeaponID.Pipe);
-		NewChild(pipe.gameObject, "WaterPS").AddComponent<ParticleSystem>();
-		pipe.crankOff = NewChild(pipe.gameObject, "crankOff");
-		AddSprite(pipe.crankOff, "CrankOff");
-		pipe.crankOn = NewChild(pipe.gameObject, "crankOn");
-		AddSprite(pipe.crankOn, "CrankOn");
+		NewWeaponChild(pipe.gameObject, "WaterPS").AddComponent<ParticleSystem>();
+		pipe.crankOff = NewWeaponChild(pipe.gameObject, "crankOff");
+		AddWeaponSprite(pipe.crankOff, "CrankOff");
+		pipe.crankOn = NewWeaponChild(pipe.gameObject, "crankOn");
+		AddWeaponSprite(pipe.crankOn, "CrankOn");
 		pipe.gameObject.AddComponent<AudioRepeatScript>().repeatSound = new AudioClip("Water");
 		return pipe.gameObject;
 	}
@@ -66,8 +66,8 @@ public static partial class Scene
 	public static GameObject BuildPepperSprayPrefab()
 	{
 		PepperSprayWeaponScript spray = NewWeaponPrefab<PepperSprayWeaponScript>("PepperSpray", WeaponID.PepperSpray);
-		spray.sprayPS = NewChild(spray.gameObject, "SprayPS").AddComponent<ParticleSystem>();
-		spray.button = NewChild(spray.gameObject, "button");
+		spray.sprayPS = NewWeaponChild(spray.gameObject, "SprayPS").AddComponent<ParticleSystem>();
+		spray.button = NewWeaponChild(spray.gameObject, "button");
 		spray.spraySound = new AudioClip("Spray");
 		spray.collider.isTrigger = true;
 		spray.rigidbody.isKinematic = true;
@@ -92,7 +92,7 @@ public static partial class Scene
 	private static T NewWeaponPrefab<T>(string iName, WeaponID iWeaponID) where T : WeaponScript
 	{
 		GameObject go = Host.NewPrefab(iName);
-		AddSprite(go, iName);
+		AddWeaponSprite(go, iName);
 		go.AddComponent<Rigidbody>().mass = 1f;
 		go.AddComponent<BoxCollider>();
 		go.AddComponent<DraggableObject>();
@@ -114,7 +114,7 @@ public static partial class Scene
 		return weapon;
 	}
 
-	private static GameObject NewChild(GameObject iParent, string iName)
+	private static GameObject NewWeaponChild(GameObject iParent, string iName)
 	{
 		GameObject child = Host.NewPrefab(iName);
 		child.transform.parent = iParent.transform;
@@ -123,7 +123,7 @@ public static partial class Scene
 	}
 
 	// Sprite id 0 reads as "no such sprite", so a blank name comes first.
-	private static void AddSprite(GameObject iGO, params string[] iSpriteNames)
+	private static void AddWeaponSprite(GameObject iGO, params string[] iSpriteNames)
 	{
 		tk2dSprite sprite = iGO.AddComponent<tk2dSprite>();
 		sprite.spriteNames.Add("");
