@@ -132,7 +132,10 @@ public class PlaySceneController : MonoBehaviour
 
 	private void TouchWeapon(int iIndex, Vector3 iWorldPos, CustomBossButtonScript.TouchType iTouchType)
 	{
-
+		if (WeaponManager.current != null)
+		{
+			WeaponManager.current.TouchWeapon(fingerTouchedGO[iIndex], fingerBeganPos[iIndex], iWorldPos, iTouchType);
+		}
 	}
 
 	/// <summary>

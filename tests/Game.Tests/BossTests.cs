@@ -256,4 +256,19 @@ public class BossTests
 		Assert.Same(boss.body.rigidbody, neck.connectedBody);
 		Assert.Equal(new Vector3(0, 1.2f, -0.5f), boss.head.transform.position);
 	}
+
+	[Fact]
+	public void TouchOnEmptySpaceThrowsTheCurrentWeapon()
+	{
+		StartPlay();
+		Scene.BuildPitchforkManager();
+		Touch(TouchPhase.Began, 200, 100);
+		Touch(TouchPhase.Moved, 210, 110);
+		Assert.Null(GameObject.Find("Pitchfork(Clone)"));
+		Touch(TouchPhase.Ended, 220, 120);
+		WeaponManager.current = null;
+		GameObject pitchfork = GameObject.Find("Pitchfork(Clone)");
+		Assert.False(Boss.body.GetComponent<DraggableObject>().isBeingDragged);
+		Assert.Equal(Camera.main.ScreenToWorldPoint(new Vector3(Screen.width / 2f + 220, 0, 0)).x, pitchfork.transform.position.x, 2);
+	}
 }
