@@ -54,7 +54,7 @@ public static partial class Scene
 	public static GameObject BuildPipePrefab()
 	{
 		PipeWeaponScript pipe = NewWeaponPrefab<PipeWeaponScript>("Pipe", WeaponID.Pipe);
-		NewWeaponChild(pipe.gameObject, "WaterPS").AddComponent<ParticleSystem>();
+		NewWeaponChild(pipe.gameObject, "WaterPS").AddComponent<ParticleSystem>().enableEmission = false;
 		pipe.crankOff = NewWeaponChild(pipe.gameObject, "crankOff");
 		AddWeaponSprite(pipe.crankOff, "CrankOff");
 		pipe.crankOn = NewWeaponChild(pipe.gameObject, "crankOn");
@@ -67,6 +67,7 @@ public static partial class Scene
 	{
 		PepperSprayWeaponScript spray = NewWeaponPrefab<PepperSprayWeaponScript>("PepperSpray", WeaponID.PepperSpray);
 		spray.sprayPS = NewWeaponChild(spray.gameObject, "SprayPS").AddComponent<ParticleSystem>();
+		spray.sprayPS.enableEmission = false;
 		spray.button = NewWeaponChild(spray.gameObject, "button");
 		spray.spraySound = new AudioClip("Spray");
 		spray.collider.isTrigger = true;
@@ -103,6 +104,7 @@ public static partial class Scene
 		weapon.explosionRadius = 1f;
 		weapon.explosionForce = 100f;
 		weapon.explosionTorque = 10f;
+		weapon.explosionUpwardMult = 0.5f;
 		weapon.collideBossSounds = new AudioClip[]{new AudioClip(iName + "HitBoss")};
 
 		MeleeWeaponScript melee = weapon as MeleeWeaponScript;

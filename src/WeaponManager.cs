@@ -27,9 +27,8 @@ public class WeaponManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A touch on empty space. With a live slash weapon the touch drags it: it slashes from the
-	/// touch's start to its end and each move is a slash step. Otherwise a touch that ends makes a
-	/// new weapon.
+	/// A touch on empty space. With a live slash weapon the touch drags it: it slashes while the
+	/// touch lasts and each move is a slash step. Otherwise a touch that ends makes a new weapon.
 	/// </summary>
 	public void TouchWeapon(GameObject iTouchedGO, Vector3 iBeganPos, Vector3 iCurrentPos, TouchType iTouchType)
 	{
