@@ -13,6 +13,7 @@ public class PassThroughWeaponScript : WeaponScript
 		// hitCoolDownTime seconds.
 		if (iCollider.gameObject.tag == GHConst.TAG_BODY_PART && !hasCollidedBoss)
 		{
+			hasCollidedBoss = true;
 			SendBossDamage(iCollider);
 			
 			// Stopping by name only halts coroutines started by name, so a timer started with the
@@ -41,8 +42,7 @@ public class PassThroughWeaponScript : WeaponScript
     	{
     		if (iCollider.gameObject.tag == GHConst.TAG_BODY_PART && !hasCollidedBoss)
 			{
-				// Unlike OnTriggerEnter, this sets the flag itself, so repeated stay events are
-				// blocked until the timer clears it.
+				// Repeated stay events are blocked until the timer clears the flag.
 				hasCollidedBoss = true;
 				SendBossDamage(iCollider);
 				

@@ -208,13 +208,14 @@ public class WeaponTests
 		WeaponManager manager = StartPlay(() => Scene.BuildWeaponManager(Scene.BuildPassThroughPrefab()));
 		PassThroughWeaponScript weapon = Throw<PassThroughWeaponScript>(manager, Vector3.zero, "PassThrough");
 		Host.TriggerEnter(weapon.gameObject, Boss.head.collider);
+		Host.TriggerEnter(weapon.gameObject, Boss.body.collider);
 		Host.TriggerStay(weapon.gameObject, Boss.head.collider);
 		Assert.Equal(99f, Boss.currentHP);
 		Assert.True(Played("PassThroughHitBoss"));
+		Host.Run(0.6f);
+		Host.TriggerEnter(weapon.gameObject, Boss.head.collider);
 		weapon.activateTriggerStay = true;
 		Host.TriggerStay(weapon.gameObject, Boss.head.collider);
-		Host.TriggerStay(weapon.gameObject, Boss.head.collider);
-		Host.TriggerEnter(weapon.gameObject, Boss.head.collider);
 		Assert.Equal(98f, Boss.currentHP);
 		Host.Run(0.6f);
 		Host.TriggerStay(weapon.gameObject, Boss.head.collider);
