@@ -20,7 +20,7 @@ namespace UnityEngine
 
 	/// <summary>
 	/// Setting: when the environment variable GH_SERVER_URL is set (e.g. "http://127.0.0.1:5123/"), a URL starting
-	/// with https://www.game-server.example/ goes to that address instead (read at each request).
+	/// with https://www.game-server.example/ goes to that address instead (read when the request is made).
 	/// </summary>
 	public class WWW : IDisposable
 	{
@@ -36,7 +36,9 @@ namespace UnityEngine
 		public WWW(string iUrl, WWWForm iForm)
 		{
 			url = iUrl;
-			request = Task.Run(() => Fetch(iForm));
+			string server = Environment.GetEnvironmentVariable("GH_SERVER_URL");
+			string target = !string.IsNullOrEmpty(server) && iUrl.StartsWith(SERVER_URL) ? server.TrimEnd('/') + "/" + iUrl.Substring(SERVER_URL.Length) : iUrl;
+			request = Task.Run(() => Fetch(target, iForm));
 		}
 
 		public string url { get; private set; }
@@ -67,19 +69,16 @@ namespace UnityEngine
 		/// <summary>Spaces as '+', like Unity.</summary>
 		public static string EscapeURL(string iText) { return WebUtility.UrlEncode(iText); }
 
-		async Task Fetch(WWWForm iForm)
+		async Task Fetch(string iTarget, WWWForm iForm)
 		{
 			try
 			{
-				string target = url;
-				string server = Environment.GetEnvironmentVariable("GH_SERVER_URL");
-				if (!string.IsNullOrEmpty(server) && target.StartsWith(SERVER_URL)) target = server.TrimEnd('/') + "/" + target.Substring(SERVER_URL.Length);
-				if (target.StartsWith("file://"))
+				if (iTarget.StartsWith("file://"))
 				{
-					data = await File.ReadAllBytesAsync(new Uri(target).LocalPath);
+					data = await File.ReadAllBytesAsync(new Uri(iTarget).LocalPath);
 					return;
 				}
-				HttpResponseMessage response = iForm == null ? await client.GetAsync(target) : await client.PostAsync(target, new FormUrlEncodedContent(iForm.fields));
+				HttpResponseMessage response = iForm == null ? await client.GetAsync(iTarget) : await client.PostAsync(iTarget, new FormUrlEncodedContent(iForm.fields));
 				data = await response.Content.ReadAsByteArrayAsync();
 				if (!response.IsSuccessStatusCode) failure = (int)response.StatusCode + " " + response.ReasonPhrase;
 			}
