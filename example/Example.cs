@@ -18,5 +18,6 @@ public static class Example
 		Application.platform = RuntimePlatform.Android;
 		Scene.BuildGameModel();
 		Scene.BuildPlayScene();
+		Scene.BuildPitchforkManager();
 	}
 }
