@@ -7,16 +7,7 @@ public class CropImage
 {
 	public static void Crop(Texture2D iTexture, int iWidth, int iHeight, int iX, int iY)
 	{
-		Color[] pixels = iTexture.GetPixels();
-		Color[] cropped = new Color[iWidth * iHeight];
-		for (int y = 0; y < iHeight; y++)
-		{
-			for (int x = 0; x < iWidth; x++)
-			{
-				cropped[y * iWidth + x] = pixels[(iY + y) * iTexture.width + iX + x];
-			}
-		}
-
+		Color[] cropped = iTexture.GetPixels(iX, iY, iWidth, iHeight);
 		iTexture.Resize(iWidth, iHeight);
 		iTexture.SetPixels(cropped);
 		iTexture.Apply();
