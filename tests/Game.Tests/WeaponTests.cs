@@ -203,7 +203,7 @@ public class WeaponTests
 	}
 
 	[Fact]
-	public void J20_PassThroughHitsOnEnterAndOncePerCoolDownWhileStaying()
+	public void J20_PassThroughHitsOncePerCoolDownOnEnterAndWhileStaying()
 	{
 		WeaponManager manager = StartPlay(() => Scene.BuildWeaponManager(Scene.BuildPassThroughPrefab()));
 		PassThroughWeaponScript weapon = Throw<PassThroughWeaponScript>(manager, Vector3.zero, "PassThrough");
