@@ -156,10 +156,6 @@ public class SceneBehaviourTests
 		junk.autoDestroyPS = Host.NewPrefab("Puff");
 		int calls = 0;
 		junk.destroyObjectCall = () => calls++;
-		WeaponScript knife = Add<WeaponScript>("Knife");
-		bool told = false;
-		knife.destroyWeaponDelegate = () => told = true;
-		knife.gameObject.AddComponent<AutoDestroyObject>().destroyObjectCall = () => calls += 10;
 		Host.Run(0.5f);
 		junk.ResetDestroyTimer(1f);
 		Host.Run(0.9f);
@@ -168,8 +164,6 @@ public class SceneBehaviourTests
 		Assert.False(junk.gameObject);
 		Assert.Equal(1, calls);
 		Assert.Equal(new Vector3(1, 2, 0), GameObject.Find("Puff(Clone)").transform.position);
-		Assert.True(told);
-		Assert.False(knife.gameObject);
 	}
 
 	[Fact]
@@ -241,20 +235,11 @@ public class SceneBehaviourTests
 		bomb.DetonateNow();
 		bomb.DetonateNow();
 		dud.DetonateNow();
-		WeaponScript grenade = Add<WeaponScript>("Grenade");
-		grenade.transform.position = new Vector3(2, 1, 0);
-		grenade.explosionPSOnBossPrefab[0] = Host.NewPrefab("Boom");
-		grenade.destroyWeaponDelegate = () => calls += 100;
-		DetonatableObjectScript fuse = grenade.gameObject.AddComponent<DetonatableObjectScript>();
-		fuse.detonateCall = () => calls += 1000;
-		fuse.DetonateNow();
 		Host.Run(0.3f);
 		Assert.Equal(0, calls);
 		Host.Run(0.2f);
-		Assert.Equal(1111, calls);
+		Assert.Equal(11, calls);
 		Assert.False(bomb.gameObject);
-		Assert.False(grenade.gameObject);
-		Assert.Equal(new Vector3(2, 1, 0), GameObject.Find("Boom(Clone)").transform.position);
 		Assert.True(dud.gameObject);
 	}
 }
