@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
@@ -39,20 +38,6 @@ public class WeaponManagerHandler
 
 		liveWeapons.Remove(oldest);
 		oldest.destroyWeaponDelegate = null;
-
-		if(iDestroyTime > 0)
-		{
-			oldest.StartCoroutine(DestroyWeaponGOSoon(oldest.gameObject, iDestroyTime));
-		}
-		else
-		{
-			Object.Destroy(oldest.gameObject);
-		}
-	}
-
-	private static IEnumerator DestroyWeaponGOSoon(GameObject iWeaponGO, float iDestroyTime)
-	{
-		yield return new WaitForSeconds(iDestroyTime);
-		Object.Destroy(iWeaponGO);
+		Object.Destroy(oldest.gameObject, iDestroyTime);
 	}
 }
