@@ -30,7 +30,6 @@ namespace UnityEngine
 		/// <summary>Takes effect at the end of the frame (a GameObject with its children, or one component).</summary>
 		public static void Destroy(Object iObject) { Destroy(iObject, 0); }
 		public static void Destroy(Object iObject, float iDelay) { if ((object)iObject != null) Host.pendingDestroys.Add(new KeyValuePair<Object, double>(iObject, Time.clock + iDelay)); }
-		public static void DestroyImmediate(Object iObject) { if (Alive(iObject)) Host.DestroyNow(iObject); }
 
 		public static Object Instantiate(Object iOriginal) { return Host.Copy(iOriginal, null, Quaternion.identity); }
 		public static Object Instantiate(Object iOriginal, Vector3 iPosition, Quaternion iRotation) { return Host.Copy(iOriginal, iPosition, iRotation); }
@@ -55,8 +54,6 @@ namespace UnityEngine
 		public WaitForSeconds(float iSeconds) { seconds = iSeconds; }
 	}
 
-	public enum Space { World, Self }
-
 	public class Component : Object
 	{
 		public GameObject gameObject { get; internal set; }
@@ -66,14 +63,10 @@ namespace UnityEngine
 		public Renderer renderer { get { return gameObject.renderer; } }
 		public ParticleEmitter particleEmitter { get { return gameObject.particleEmitter; } }
 		public ParticleSystem particleSystem { get { return gameObject.particleSystem; } }
-		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 
 		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
-		public T[] GetComponents<T>() where T : Component { return gameObject.GetComponents<T>(); }
-		public T GetComponentInChildren<T>() where T : Component { return gameObject.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() where T : Component { return gameObject.GetComponentsInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>(bool iIncludeInactive) where T : Component { return gameObject.GetComponentsInChildren<T>(iIncludeInactive); }
 	}
 
 	public class Behaviour : Component
@@ -134,7 +127,6 @@ namespace UnityEngine
 			components.Add(ownTransform);
 			Host.scene.Add(this);
 		}
-		public GameObject() : this("New Game Object") { }
 
 		public string tag { get; set; } = "Untagged";
 		public int layer { get; set; }
@@ -145,12 +137,11 @@ namespace UnityEngine
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
 		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
 
 		public bool activeSelf { get { return isActive; } }
 		public bool activeInHierarchy { get { return isActive && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 		/// <summary>Unity 3's flag: reads as activeInHierarchy.</summary>
-		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
+		public bool active { get { return activeInHierarchy; } }
 
 		/// <summary>In the scene: not destroyed and not part of a prefab made by Host.NewPrefab.</summary>
 		internal bool inScene { get { return !destroyed && !transform.root.gameObject.isPrefabRoot; } }
@@ -169,19 +160,11 @@ namespace UnityEngine
 			return null;
 		}
 
-		public Component GetComponent(Type iType)
-		{
-			foreach (Component c in components) if (iType.IsInstanceOfType(c)) return c;
-			return null;
-		}
-
 		public T[] GetComponents<T>() where T : Component { return components.OfType<T>().ToArray(); }
 
-		public T GetComponentInChildren<T>() where T : Component { return GetComponentsInChildren<T>().FirstOrDefault(); }
-
-		public T[] GetComponentsInChildren<T>(bool iIncludeInactive = false) where T : Component
+		public T[] GetComponentsInChildren<T>() where T : Component
 		{
-			return Host.Hierarchy(this).Where(g => iIncludeInactive || g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToArray();
+			return Host.Hierarchy(this).Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToArray();
 		}
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
@@ -217,14 +200,9 @@ namespace UnityEngine
 			}
 			return null;
 		}
-
-		public static GameObject FindWithTag(string iTag)
-		{
-			return Host.scene.FirstOrDefault(g => g.tag == iTag && g.inScene && g.activeInHierarchy);
-		}
 	}
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal List<Transform> children = new List<Transform>();
 		Transform parentTransform;
@@ -235,9 +213,6 @@ namespace UnityEngine
 
 		public Transform parent { get { return parentTransform; } set { SetParent(value, true); } }
 		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int iIndex) { return children[iIndex]; }
-		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
 		public void SetParent(Transform iParent, bool iWorldPositionStays)
 		{
@@ -255,7 +230,6 @@ namespace UnityEngine
 			}
 			Host.Refresh(gameObject);
 		}
-		public void SetParent(Transform iParent) { SetParent(iParent, true); }
 
 		public Vector3 position
 		{
@@ -270,11 +244,8 @@ namespace UnityEngine
 		}
 
 		public Vector3 lossyScale { get { return parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); } }
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+		public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
 		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
 		public Vector3 TransformPoint(Vector3 iPoint)
 		{
@@ -289,14 +260,10 @@ namespace UnityEngine
 		}
 
 		public Vector3 TransformDirection(Vector3 iDirection) { return rotation * iDirection; }
-		public Vector3 InverseTransformDirection(Vector3 iDirection) { return Quaternion.Inverse(rotation) * iDirection; }
 
-		public void Translate(Vector3 iTranslation, Space iRelativeTo = Space.Self) { position += iRelativeTo == Space.Self ? TransformDirection(iTranslation) : iTranslation; }
-		public void Translate(float iX, float iY, float iZ) { Translate(new Vector3(iX, iY, iZ)); }
+		public void Translate(float iX, float iY, float iZ) { position += TransformDirection(new Vector3(iX, iY, iZ)); }
 		public void Rotate(Vector3 iEulerAngles) { localRotation = localRotation * Quaternion.Euler(iEulerAngles); }
 		public void Rotate(Vector3 iAxis, float iAngle) { localRotation = localRotation * Quaternion.AngleAxis(iAngle, iAxis); }
-		public void Rotate(float iX, float iY, float iZ) { Rotate(new Vector3(iX, iY, iZ)); }
-		public void LookAt(Vector3 iWorldPosition) { rotation = Quaternion.LookRotation(iWorldPosition - position, Vector3.up); }
 
 		/// <summary>A direct child by name; "a/b" walks down.</summary>
 		public Transform Find(string iName)
