@@ -1,15 +1,15 @@
 // Stand-in for Unity's device side: Input touches, the on-screen keyboard, Application, SystemInfo, Screen and Camera, all set by the host.
 //
 // Host use of the keyboard: TouchScreenKeyboard.lastOpened is the keyboard the code opened last; "type" by setting its
-// text, then set done = true (or wasCanceled = true, which also sets done); active stays true until then.
+// text, then set done = true (or wasCanceled = true, which also sets done).
 using System.Linq;
 
 namespace UnityEngine
 {
-	public enum RuntimePlatform { OSXEditor, WindowsEditor, IPhonePlayer, Android, WindowsPlayer, LinuxPlayer }
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-	public enum TouchScreenKeyboardType { Default, ASCIICapable, NumbersAndPunctuation, URL, NumberPad, PhonePad, NamePhonePad, EmailAddress }
+	public enum RuntimePlatform { IPhonePlayer, Android, WindowsPlayer }
+	public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
+	public enum TouchPhase { Began, Moved, Ended, Canceled }
+	public enum TouchScreenKeyboardType { NamePhonePad }
 
 	public struct Touch
 	{
@@ -32,19 +32,17 @@ namespace UnityEngine
 		/// <summary>Host: the keyboard the code opened last.</summary>
 		public static TouchScreenKeyboard lastOpened;
 
-		bool isDone, canceled;
+		bool canceled;
 
-		public static TouchScreenKeyboard Open(string iText, TouchScreenKeyboardType iKeyboardType = TouchScreenKeyboardType.Default, bool iAutocorrection = true, bool iMultiline = false, bool iSecure = false, bool iAlert = false, string iTextPlaceholder = "")
+		public static TouchScreenKeyboard Open(string iText, TouchScreenKeyboardType iKeyboardType, bool iAutocorrection, bool iMultiline, bool iSecure, bool iAlert, string iTextPlaceholder)
 		{
 			lastOpened = new TouchScreenKeyboard();
 			lastOpened.text = iText;
-			lastOpened.active = true;
 			return lastOpened;
 		}
 
 		public string text { get; set; }
-		public bool active { get; set; }
-		public bool done { get { return isDone; } set { isDone = value; if (value) active = false; } }
+		public bool done { get; set; }
 		public bool wasCanceled { get { return canceled; } set { canceled = value; if (value) done = true; } }
 	}
 
@@ -70,7 +68,6 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		static Camera chosen;
-		float? fixedAspect;
 
 		/// <summary>The one set by the host, else the enabled camera on an active object tagged "MainCamera".</summary>
 		public static Camera main
@@ -86,7 +83,7 @@ namespace UnityEngine
 
 		public bool orthographic { get; set; } = true;
 		public float orthographicSize { get; set; } = 5;
-		public float aspect { get { return fixedAspect ?? (float)Screen.width / Screen.height; } set { fixedAspect = value; } }
+		public float aspect { get { return (float)Screen.width / Screen.height; } }
 
 		float WorldPerPixel { get { return 2 * orthographicSize / Screen.height; } }
 
@@ -94,13 +91,6 @@ namespace UnityEngine
 		{
 			float k = WorldPerPixel;
 			return transform.position + transform.rotation * new Vector3((iPosition.x - Screen.width / 2f) * k, (iPosition.y - Screen.height / 2f) * k, iPosition.z);
-		}
-
-		public Vector3 WorldToScreenPoint(Vector3 iPosition)
-		{
-			Vector3 local = Quaternion.Inverse(transform.rotation) * (iPosition - transform.position);
-			float k = WorldPerPixel;
-			return new Vector3(local.x / k + Screen.width / 2f, local.y / k + Screen.height / 2f, local.z);
 		}
 	}
 }
