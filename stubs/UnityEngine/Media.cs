@@ -4,7 +4,7 @@ using StbImageSharp;
 
 namespace UnityEngine
 {
-	public enum TextureFormat { Alpha8, RGB24, RGBA32, ARGB32 }
+	public enum TextureFormat { RGBA32 }
 
 	public class Texture : Object
 	{
@@ -62,10 +62,8 @@ namespace UnityEngine
 			pixels = new Color[iWidth * iHeight];
 			return true;
 		}
-		public bool Resize(int iWidth, int iHeight, TextureFormat iFormat, bool iMipmap) { return Resize(iWidth, iHeight); }
 
 		public void Apply() { }
-		public void Apply(bool iUpdateMipmaps) { }
 
 		/// <summary>Decodes PNG or JPEG data into this texture (false if it is not an image).</summary>
 		public bool LoadImage(byte[] iData)
@@ -106,9 +104,6 @@ namespace UnityEngine
 		Material shared;
 		[NonSerialized] bool ownsMaterial;
 
-		public bool enabled { get; set; } = true;
-		public Material sharedMaterial { get { return shared; } set { shared = value; ownsMaterial = false; } }
-
 		/// <summary>This renderer's own copy of its material, made on first use, as in Unity.</summary>
 		public Material material
 		{
@@ -121,16 +116,11 @@ namespace UnityEngine
 				}
 				return shared;
 			}
-			set { shared = value; ownsMaterial = true; }
 		}
 	}
 
 	public class TextAsset : Object
 	{
-		public TextAsset() { }
-		public TextAsset(string iText) { text = iText; }
-
-		public string text { get; set; }
 	}
 
 	public class AudioClip : Object
@@ -152,7 +142,6 @@ namespace UnityEngine
 			sound.volume = iVolume;
 			Host.playedSounds.Add(sound);
 		}
-		public static void PlayClipAtPoint(AudioClip iClip, Vector3 iPosition) { PlayClipAtPoint(iClip, iPosition, 1); }
 	}
 
 	/// <summary>Legacy particles: only whether it emits is kept.</summary>
@@ -164,8 +153,6 @@ namespace UnityEngine
 	public class ParticleSystem : Component
 	{
 		public bool enableEmission { get; set; } = true;
-		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
+		public void Play() { }
 	}
 }
