@@ -1,7 +1,6 @@
 // Stand-in for Unity's physics: Rigidbody, colliders, joints, Collision and Physics.OverlapSphere (no simulation: the host delivers collisions).
 using System;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine
 {
@@ -9,56 +8,34 @@ namespace UnityEngine
 	public enum RigidbodyConstraints
 	{
 		None = 0,
-		FreezePositionX = 2,
-		FreezePositionY = 4,
 		FreezePositionZ = 8,
-		FreezeRotationX = 16,
-		FreezeRotationY = 32,
-		FreezeRotationZ = 64,
-		FreezePosition = 14,
 		FreezeRotation = 112,
-		FreezeAll = 126,
 	}
-
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
 
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity { get; set; }
-		public Vector3 angularVelocity { get; set; }
 		public bool isKinematic { get; set; }
 		public bool useGravity { get; set; } = true;
 		public float mass { get; set; } = 1;
-		public Vector3 centerOfMass { get; set; }
+		public Vector3 centerOfMass { get; }
 		public RigidbodyConstraints constraints { get; set; }
 
 		// No simulation: a force changes the velocity at once by what one physics step would give.
-		Vector3 Change(Vector3 iForce, ForceMode iMode)
-		{
-			switch (iMode)
-			{
-				case ForceMode.Force: return iForce / mass * Time.fixedDeltaTime;
-				case ForceMode.Acceleration: return iForce * Time.fixedDeltaTime;
-				case ForceMode.Impulse: return iForce / mass;
-				default: return iForce;
-			}
-		}
-
 		/// <summary>Kinematic bodies ignore forces, as in Unity.</summary>
-		public void AddForce(Vector3 iForce, ForceMode iMode = ForceMode.Force) { if (!isKinematic) velocity += Change(iForce, iMode); }
-		public void AddForce(float iX, float iY, float iZ, ForceMode iMode = ForceMode.Force) { AddForce(new Vector3(iX, iY, iZ), iMode); }
-		public void AddRelativeForce(Vector3 iForce, ForceMode iMode = ForceMode.Force) { AddForce(transform.TransformDirection(iForce), iMode); }
-		public void AddRelativeForce(float iX, float iY, float iZ, ForceMode iMode = ForceMode.Force) { AddRelativeForce(new Vector3(iX, iY, iZ), iMode); }
-		public void AddTorque(Vector3 iTorque, ForceMode iMode = ForceMode.Force) { if (!isKinematic) angularVelocity += Change(iTorque, iMode); }
+		public void AddForce(Vector3 iForce) { if (!isKinematic) velocity += iForce / mass * Time.fixedDeltaTime; }
+		public void AddForce(float iX, float iY, float iZ) { AddForce(new Vector3(iX, iY, iZ)); }
+		public void AddRelativeForce(float iX, float iY, float iZ) { AddForce(transform.TransformDirection(new Vector3(iX, iY, iZ))); }
+		public void AddTorque(Vector3 iTorque) { }
 
 		/// <summary>Pushes away from iPosition (lowered by iUpwardsModifier), falling off with distance, nothing beyond iRadius.</summary>
-		public void AddExplosionForce(float iForce, Vector3 iPosition, float iRadius, float iUpwardsModifier = 0, ForceMode iMode = ForceMode.Force)
+		public void AddExplosionForce(float iForce, Vector3 iPosition, float iRadius, float iUpwardsModifier)
 		{
 			Vector3 away = transform.position - (iPosition - new Vector3(0, iUpwardsModifier, 0));
 			float distance = Vector3.Distance(transform.position, iPosition);
 			if (iRadius > 0 && distance > iRadius) return;
 			float falloff = iRadius > 0 ? 1 - distance / iRadius : 1;
-			AddForce(away.normalized * iForce * falloff, iMode);
+			AddForce(away.normalized * iForce * falloff);
 		}
 	}
 
@@ -66,7 +43,6 @@ namespace UnityEngine
 	{
 		public bool enabled { get; set; } = true;
 		public bool isTrigger { get; set; }
-		public Rigidbody attachedRigidbody { get { for (Transform t = transform; t != null; t = t.parent) if (t.gameObject.rigidbody) return t.gameObject.rigidbody; return null; } }
 
 		/// <summary>World box: a unit box scaled by the transform, unless the shape says otherwise.</summary>
 		public virtual Bounds bounds { get { return new Bounds(transform.position, Abs(transform.lossyScale)); } }
@@ -77,28 +53,12 @@ namespace UnityEngine
 	public class BoxCollider : Collider
 	{
 		public Vector3 size { get; set; } = Vector3.one;
-		public Vector3 center { get; set; }
-		public override Bounds bounds { get { return new Bounds(transform.TransformPoint(center), Vector3.Scale(size, Abs(transform.lossyScale))); } }
-	}
-
-	public class SphereCollider : Collider
-	{
-		public float radius { get; set; } = 0.5f;
-		public Vector3 center { get; set; }
-		public override Bounds bounds
-		{
-			get
-			{
-				Vector3 s = Abs(transform.lossyScale);
-				return new Bounds(transform.TransformPoint(center), Vector3.one * 2 * radius * Math.Max(s.x, Math.Max(s.y, s.z)));
-			}
-		}
+		public override Bounds bounds { get { return new Bounds(transform.position, Vector3.Scale(size, Abs(transform.lossyScale))); } }
 	}
 
 	public struct ContactPoint
 	{
 		public Vector3 point { get; set; }
-		public Vector3 normal { get; set; }
 		public Collider thisCollider { get; set; }
 		public Collider otherCollider { get; set; }
 	}
@@ -127,21 +87,18 @@ namespace UnityEngine
 		public Vector3 anchor { get; set; }
 		public Vector3 axis { get; set; } = Vector3.right;
 		public float breakForce { get; set; } = float.PositiveInfinity;
-		public float breakTorque { get; set; } = float.PositiveInfinity;
 	}
 
 	public class SpringJoint : Joint
 	{
 		public float spring { get; set; } = 2;
 		public float damper { get; set; } = 0.2f;
-		public float minDistance { get; set; }
 		public float maxDistance { get; set; }
 	}
 
 	public class HingeJoint : Joint
 	{
 		public JointLimits limits { get; set; }
-		public bool useLimits { get; set; }
 	}
 
 	public static class Physics
