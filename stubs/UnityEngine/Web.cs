@@ -35,13 +35,11 @@ namespace UnityEngine
 
 		public WWW(string iUrl, WWWForm iForm)
 		{
-			url = iUrl;
 			string server = Environment.GetEnvironmentVariable("GH_SERVER_URL");
 			string target = !string.IsNullOrEmpty(server) && iUrl.StartsWith(SERVER_URL) ? server.TrimEnd('/') + "/" + iUrl.Substring(SERVER_URL.Length) : iUrl;
 			request = Task.Run(() => Fetch(target, iForm));
 		}
 
-		public string url { get; private set; }
 		public bool isDone { get { return request.IsCompleted; } }
 		/// <summary>Null on success; the failure's message, or "code reason" for an HTTP error.</summary>
 		public string error { get { return isDone ? failure : null; } }
