@@ -249,6 +249,7 @@ namespace UnityEngine
 	{
 		internal static double clock;
 
+		public static float time { get { return (float)clock; } }
 		public static float fixedTime { get { return (float)clock; } }
 		public static float deltaTime { get; set; }
 		public static float fixedDeltaTime { get; set; } = 0.02f;
