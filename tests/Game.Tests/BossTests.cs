@@ -240,35 +240,4 @@ public class BossTests
 		Host.Run(2f, 1f);
 		Assert.False(drag.isBeingDragged);
 	}
-
-	[Fact]
-	public void SeveredHeadIsLetGoAndAttachedAgain()
-	{
-		StartPlay();
-		BossScript boss = Boss;
-		HingeJoint neck = boss.head.GetComponent<HingeJoint>();
-		boss.SeverBossLimb(BodyPartType.Head, new Vector3(5, 0, 0), false);
-		Assert.Null(neck.connectedBody);
-		Assert.Equal(5f, boss.head.rigidbody.velocity.x);
-
-		boss.head.transform.position = new Vector3(4, 4, -0.5f);
-		boss.AttachBossLimbs();
-		Assert.Same(boss.body.rigidbody, neck.connectedBody);
-		Assert.Equal(new Vector3(0, 1.2f, -0.5f), boss.head.transform.position);
-	}
-
-	[Fact]
-	public void TouchOnEmptySpaceThrowsTheCurrentWeapon()
-	{
-		StartPlay();
-		Scene.BuildPitchforkManager();
-		Touch(TouchPhase.Began, 200, 100);
-		Touch(TouchPhase.Moved, 210, 110);
-		Assert.Null(GameObject.Find("Pitchfork(Clone)"));
-		Touch(TouchPhase.Ended, 220, 120);
-		WeaponManager.current = null;
-		GameObject pitchfork = GameObject.Find("Pitchfork(Clone)");
-		Assert.False(Boss.body.GetComponent<DraggableObject>().isBeingDragged);
-		Assert.Equal(Camera.main.ScreenToWorldPoint(new Vector3(Screen.width / 2f + 220, 0, 0)).x, pitchfork.transform.position.x, 2);
-	}
 }

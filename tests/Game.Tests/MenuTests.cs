@@ -8,6 +8,12 @@ public class MenuTests
 {
 	static PlayerInfo Player { get { return GameModel.instance.playerInfo; } }
 
+	// A test that fails while Spanish is on leaves no other test in Spanish.
+	public MenuTests()
+	{
+		GameModel.language = Language.English;
+	}
+
 	static string SpriteName(tk2dSprite iSprite) { return iSprite.spriteNames[iSprite.spriteId]; }
 
 	// A photo whose pixel (x, y) holds its own coordinates as red and green.
@@ -181,9 +187,12 @@ public class MenuTests
 		TextWriter stdout = Console.Out;
 		StringWriter output = new StringWriter();
 		Console.SetOut(output);
-		Scene.BuildCustomBossFace();
-		Host.Frame();
-		Console.SetOut(stdout);
+		try
+		{
+			Scene.BuildCustomBossFace();
+			Host.Frame();
+		}
+		finally { Console.SetOut(stdout); }
 		Assert.Contains("NO TEXTURE OR PNG", output.ToString());
 	}
 

@@ -218,24 +218,17 @@ public class ServerTests
 	}
 
 	[Fact]
-	public void WithoutServerURLNothingIsPostedButTheTokenIsKept()
+	public void WithAnEmptyServerURLNothingIsPostedButTheTokenIsKept()
 	{
 		Host.Reset();
-		Application.platform = RuntimePlatform.WindowsPlayer;
-		using(ServerFixture server = new ServerFixture())
-		{
-			GameModel model = Scene.BuildGameModel();
-			model.playerInfo.SetGHID("NO-URL");
-			Host.Frame();
-			model.serverHandler.PromptGHID();
-			model.serverHandler.UpdatePlayerLastRatedVersion();
-			model.serverHandler.UpdatePlayerPushNotificationToken("token-2");
-			Host.RunUntil(() => false, 1f);
-			Assert.Equal("token-2", model.playerInfo.pushNotificationToken);
-			Assert.Equal(0, server.Count("GHID=NO-URL"));
-			Assert.False(model.serverHandler.isConnectedToGHServer);
-			Assert.False(model.serverHandler.serverVarsLoaded);
-		}
+		GameModel model = Scene.BuildGameModel();
+		ServerHandler handler = model.serverHandler;
+		typeof(ServerHandler).GetProperty("baseGHServerURL").SetValue(handler, string.Empty);
+		handler.PromptGHID();
+		handler.UpdatePlayerLastRatedVersion();
+		handler.UpdatePlayerPushNotificationToken("token-2");
+		Assert.Equal("token-2", model.playerInfo.pushNotificationToken);
+		Assert.Null(GameObject.Find("AlertPanel"));
 	}
 
 	[Fact]

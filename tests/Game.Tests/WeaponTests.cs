@@ -46,9 +46,11 @@ public class WeaponTests
 		// Screen centre is world (0, 0); 64 pixels a unit. A swipe at (-3, 3) to the right.
 		foreach (TouchPhase phase in new TouchPhase[]{TouchPhase.Began, TouchPhase.Moved, TouchPhase.Ended})
 		{
+			Assert.Null(GameObject.Find("Pitchfork(Clone)"));
 			Host.SetTouches(new Touch { phase = phase, position = new Vector2(480 - 192 + (phase == TouchPhase.Began ? 0 : 64), 320 + 192) });
 			Host.Frame();
 		}
+		Assert.False(Boss.body.GetComponent<DraggableObject>().isBeingDragged);
 		Host.SetTouches();
 		GameObject p1 = GameObject.Find("Pitchfork(Clone)");
 		Assert.Equal(-2, p1.transform.position.x, 3);
@@ -178,6 +180,7 @@ public class WeaponTests
 			}
 			Assert.True(severed);
 			Assert.True(HeadOn());
+			Assert.Equal(new Vector3(0, 1.2f, -0.5f), Boss.head.transform.position);
 		}
 		finally { GameModel.isRatedR = false; }
 	}
@@ -242,12 +245,15 @@ public class WeaponTests
 		{
 			GameModel.isRatedR = rated == 1;
 			bool severed = false;
-			for (int i = 0; i < 30 && !severed; i++, Host.Run(0.6f))
+			try
 			{
-				Hit(plank, Head, 1, spike);
-				severed = !HeadOn();
+				for (int i = 0; i < 30 && !severed; i++, Host.Run(0.6f))
+				{
+					Hit(plank, Head, 1, spike);
+					severed = !HeadOn();
+				}
 			}
-			GameModel.isRatedR = false;
+			finally { GameModel.isRatedR = false; }
 			Assert.Equal(rated == 1, severed);
 		}
 		Host.Run(3);
@@ -276,8 +282,8 @@ public class WeaponTests
 		GameModel.isRatedR = true;
 		Boss.currentHP = 1;
 		Host.Run(0.5f);
-		Hit(pipe, Head, 8);
-		GameModel.isRatedR = false;
+		try { Hit(pipe, Head, 8); }
+		finally { GameModel.isRatedR = false; }
 		Assert.True(Boss.IsBossDead());
 		Assert.False(HeadOn());
 	}
@@ -325,6 +331,20 @@ public class WeaponTests
 			cried = GameObject.Find("PSTears(Clone)") != null;
 		}
 		Assert.True(cried);
+
+		// Across the head and straight back: the flip back waits out its cool-down.
+		System.Action<float> moveTo = x => { for (int i = 0; i < 10; i++) manager.TouchWeapon(null, Vector3.zero, new Vector3(x, 1, 0), TouchType.OnMoved); };
+		moveTo(3);
+		Host.Run(0.4f);
+		float side = spray.transform.localScale.x;
+		moveTo(-3);
+		Host.Frame();
+		Assert.Equal(-side, spray.transform.localScale.x);
+		moveTo(3);
+		Host.Frame();
+		Assert.Equal(-side, spray.transform.localScale.x);
+		Host.Run(0.3f);
+		Assert.Equal(side, spray.transform.localScale.x);
 	}
 
 	[Fact]
