@@ -88,15 +88,14 @@ public static partial class Scene
 		return NewWeaponPrefab<PlatesWeaponScript>("Plates", WeaponID.Plates).gameObject;
 	}
 
-	// A weapon prefab: sprite, body, box collider, a drag handle, the script, a hit effect per level
-	// and a hit sound.
+	// A weapon prefab: sprite, body, box collider, the script, a hit effect per level and a hit
+	// sound; a melee weapon also has a drag handle (a slash weapon is led by the touch instead).
 	private static T NewWeaponPrefab<T>(string iName, WeaponID iWeaponID) where T : WeaponScript
 	{
 		GameObject go = Host.NewPrefab(iName);
 		AddWeaponSprite(go, iName);
 		go.AddComponent<Rigidbody>().mass = 1f;
 		go.AddComponent<BoxCollider>();
-		go.AddComponent<DraggableObject>();
 
 		T weapon = go.AddComponent<T>();
 		weapon.weaponID = iWeaponID;
@@ -110,6 +109,7 @@ public static partial class Scene
 		MeleeWeaponScript melee = weapon as MeleeWeaponScript;
 		if(melee != null)
 		{
+			go.AddComponent<DraggableObject>();
 			melee.explosionPSOnWallPrefab = new GameObject[]{Host.NewPrefab("PS_" + iName + "Wall"), Host.NewPrefab("PS_" + iName + "Wall2")};
 			melee.collideWallSounds = new AudioClip[]{new AudioClip(iName + "HitWall")};
 		}

@@ -296,8 +296,14 @@ public class WeaponTests
 		manager.maxCountPreventsCreation = true;
 		WeaponScript spray = Throw<WeaponScript>(manager, new Vector3(-2, 2, 0), "PepperSpray");
 		ParticleSystem sprayPS = spray.transform.Find("SprayPS").particleSystem;
-		manager.TouchWeapon(null, Vector3.zero, Vector3.zero, TouchType.OnBegan);
-		manager.TouchWeapon(null, Vector3.zero, new Vector3(-1, 1, 0), TouchType.OnMoved);
+		// A finger put on the spray leads it, 64 pixels a unit from the screen centre.
+		foreach (TouchPhase phase in new TouchPhase[]{TouchPhase.Began, TouchPhase.Moved})
+		{
+			float x = phase == TouchPhase.Began ? -2 : -1;
+			Host.SetTouches(new Touch { phase = phase, position = new Vector2(480 + 64 * x, 320 - 64 * x) });
+			Host.Frame();
+		}
+		Host.SetTouches();
 		Assert.Equal(new Vector3(-1.5f, 1.5f, -0.27f), spray.transform.position);
 		Assert.Equal(-1, spray.transform.localScale.x);
 
