@@ -155,16 +155,21 @@ public class GameModel : MonoBehaviour
 		return bossInfo;
 	}
 
-	// Titles are given in Language order.
+	// Titles and descriptions are given in Language order.
 	private void InitBossInfo()
 	{
-		AddBossInfo(new BossInfo(BossID.BossJoeTeacher, 0f, 0f, 1, StageID.Stage1, BossPurchaseState.Unlocked, new string[] {"Joe the Teacher", "Joe el Profesor"}));
-		AddBossInfo(new BossInfo(BossID.BossJack, 2000f, 10f, 2, StageID.Stage1, BossPurchaseState.Locked, new string[] {"Jack", "Jack"}));
-		AddBossInfo(new BossInfo(BossID.BossCustom, 0f, 0f, 1, StageID.Stage1, BossPurchaseState.Unlocked, new string[] {"Custom Boss", "Jefe Personalizado"}));
+		AddBossInfo(new BossInfo(BossID.BossJoeTeacher, 0f, 0f, 1, StageID.Stage1, BossPurchaseState.Unlocked, new string[] {"Joe the Teacher", "Joe el Profesor"}),
+			new string[] {"He gives homework every weekend.", "Pone deberes todos los fines de semana."});
+		AddBossInfo(new BossInfo(BossID.BossJack, 2000f, 10f, 2, StageID.Stage1, BossPurchaseState.Locked, new string[] {"Jack", "Jack"}),
+			new string[] {"He takes the credit for your work.", "Se lleva el mérito de tu trabajo."});
+		AddBossInfo(new BossInfo(BossID.BossCustom, 0f, 0f, 1, StageID.Stage1, BossPurchaseState.Unlocked, new string[] {"Custom Boss", "Jefe Personalizado"}),
+			new string[] {"Your own boss, made from a photo.", "Tu propio jefe, hecho con una foto."});
 	}
 
-	private void AddBossInfo(BossInfo iBossInfo)
+	// BossInfo's constructor leaves the descriptions empty; they are filled here.
+	private void AddBossInfo(BossInfo iBossInfo, string[] iDescription)
 	{
+		iDescription.CopyTo(iBossInfo.description, 0);
 		allBossInfo[iBossInfo.bossID] = iBossInfo;
 	}
 }

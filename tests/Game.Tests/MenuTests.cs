@@ -70,10 +70,10 @@ public class MenuTests
 		Scene.BuildGameModel();
 		BossInfo joe = GameModel.instance.GetBossInfo(BossID.BossJoeTeacher);
 		GameModel.SetLanguage(Language.Spanish);
-		string spanish = joe.GetBossName();
+		string spanish = joe.GetBossName() + ": " + joe.GetBossDescription();
 		GameModel.SetLanguage(Language.English);
-		Assert.Equal("Joe el Profesor", spanish);
-		Assert.Equal("Joe the Teacher", joe.GetBossName());
+		Assert.Equal("Joe el Profesor: Pone deberes todos los fines de semana.", spanish);
+		Assert.Equal("Joe the Teacher: He gives homework every weekend.", joe.GetBossName() + ": " + joe.GetBossDescription());
 
 		BossInfo jack = GameModel.instance.GetBossInfo(BossID.BossJack);
 		string told = null;
