@@ -14,7 +14,7 @@ public class GameModel : MonoBehaviour
 	public delegate void ChangedLanguageDelegate(Language iLanguage);
 	public static ChangedLanguageDelegate changedLanguageDelegate;
 	public static Language language = Language.English;
-	// Cleared while a screen must not be left by the back button.
+	// Cleared while a screen must not be left by the back button's quit alert.
 	public static bool canShowQuitAlert = true;
 
 	// Build flags.
@@ -64,6 +64,15 @@ public class GameModel : MonoBehaviour
 	void Start()
 	{
 		serverHandler.CheckGHServer();
+	}
+
+	void Update()
+	{
+		// Android's back button asks before quitting, unless a screen has blocked the alert.
+		if(Input.GetKeyDown(KeyCode.Escape) && canShowQuitAlert)
+		{
+			GHTool.CreateAlertPanel(null, null, "Quit", "Do you want to quit the game?");
+		}
 	}
 
 	private static DeviceType GetDeviceTypeFromPlatform()

@@ -19,12 +19,18 @@ namespace UnityEngine
 		public TouchPhase phase;
 	}
 
+	public enum KeyCode { Escape }
+
 	public static class Input
 	{
 		/// <summary>Set by Host.SetTouches.</summary>
 		public static Touch[] touches { get; internal set; } = new Touch[0];
 		public static int touchCount { get { return touches.Length; } }
 		public static Touch GetTouch(int iIndex) { return touches[iIndex]; }
+
+		/// <summary>Set by Host.PressKey for one frame.</summary>
+		internal static KeyCode? keyDown;
+		public static bool GetKeyDown(KeyCode iKey) { return keyDown == iKey; }
 	}
 
 	public class TouchScreenKeyboard

@@ -50,6 +50,7 @@ namespace UnityEngine
 			Resources.registry.Clear();
 			playedSounds.Clear();
 			Input.touches = new Touch[0];
+			Input.keyDown = null;
 			TouchScreenKeyboard.lastOpened = null;
 			Time.clock = 0;
 			Time.deltaTime = 0;
@@ -91,6 +92,7 @@ namespace UnityEngine
 				pendingDestroys.RemoveAll(p => p.Value <= Time.clock + 1e-6);
 				foreach (KeyValuePair<Object, double> p in due) if (!p.Key.destroyed) DestroyNow(p.Key);
 			}
+			Input.keyDown = null;
 		}
 
 		/// <summary>Runs frames until iSeconds of simulated time have passed.</summary>
@@ -135,6 +137,9 @@ namespace UnityEngine
 
 		/// <summary>Sets the touches that Input reports (they stay until the next call).</summary>
 		public static void SetTouches(params Touch[] iTouches) { Input.touches = iTouches ?? new Touch[0]; }
+
+		/// <summary>A key pressed (Escape is Android's back button): Input.GetKeyDown tells it during the next frame.</summary>
+		public static void PressKey(KeyCode iKey) { Input.keyDown = iKey; }
 
 		/// <summary>What the OS sends when the app goes to the background (true) or comes back (false): OnApplicationPause to the live scripts.</summary>
 		public static void ApplicationPause(bool iPaused)

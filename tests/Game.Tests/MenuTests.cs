@@ -213,9 +213,15 @@ public class MenuTests
 		AssertPixel(photo, 0, 0, 157, 104);
 		AssertPixel(photo, 255, 255, 175, 122);
 
+		// The back button's quit alert waits until the screen is gone.
+		Host.PressKey(KeyCode.Escape);
+		Host.Frame();
+		Assert.Null(GameObject.Find("AlertPanel"));
 		UnityEngine.Object.Destroy(screen.gameObject);
 		Host.Frame();
-		Assert.True(GameModel.canShowQuitAlert);
+		Host.PressKey(KeyCode.Escape);
+		Host.Frame();
+		Assert.NotNull(GameObject.Find("AlertPanel"));
 	}
 
 	[Fact]
