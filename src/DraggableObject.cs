@@ -224,7 +224,7 @@ public class DraggableObject : MonoBehaviour
 			
 			float xi = (impulse * localDirection.x);
 			float yi = (impulse * localDirection.y);
-			// Only positive components are capped at MAX_FORCE, e.g. dx=50 gives 1500, clipped to
+			// Each component is capped at MAX_FORCE either way, e.g. dx=50 gives 1500, clipped to
 			// 1000, before scaling by mass.
 			if(xi > MAX_FORCE)
 			{
@@ -234,6 +234,8 @@ public class DraggableObject : MonoBehaviour
 			{
 				yi = MAX_FORCE;
 			}
+			if(xi < -MAX_FORCE) xi = -MAX_FORCE;
+			if(yi < -MAX_FORCE) yi = -MAX_FORCE;
 			
 			draggedObject.rigidbody.AddForce(new Vector3(xi * draggedObject.rigidbody.mass, yi * draggedObject.rigidbody.mass, 0));
 		}

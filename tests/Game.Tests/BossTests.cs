@@ -217,10 +217,10 @@ public class BossTests
 		Assert.Same(body.rigidbody, dragger.GetComponent<SpringJoint>().connectedBody);
 		Assert.Equal(Camera.main.ScreenToWorldPoint(new Vector3(Screen.width / 2f + 40, 0, 0)).x, dragger.transform.position.x, 4);
 
-		// Within 0.5 s: x is capped at MAX_FORCE (100 px * 30 > 1000), y is not (10 px * 30).
-		Touch(TouchPhase.Ended, 100, 10);
+		// Within 0.5 s: each way capped at MAX_FORCE (100 px * 30 > 1000, -50 px * 30 < -1000).
+		Touch(TouchPhase.Ended, 100, -50);
 		Assert.False(drag.isBeingDragged);
-		Assert.Equal(1000f / 300f, body.rigidbody.velocity.x / body.rigidbody.velocity.y, 3);
+		Assert.Equal(-1f, body.rigidbody.velocity.x / body.rigidbody.velocity.y, 3);
 	}
 
 	[Fact]
