@@ -43,8 +43,8 @@ public class PlayerInfo
 	public float coinsSpentCoinWeaponUpgrade = 0f;
 	public float coinsSpentUniqueWeaponUpgrade = 0f;
 
-	// Purchases: the first three are kept slot by slot.
-	public IAPItem[] purchasedIAPType = new IAPItem[PURCHASE_SLOT_COUNT];
+	// Purchases: the first three are kept slot by slot; an empty slot's type is "".
+	public string[] purchasedIAPType = new string[] {"", "", ""};
 	public float[] purchasedIAPPlayTime = new float[PURCHASE_SLOT_COUNT];
 	public int[] purchasedIAPLevel = new int[PURCHASE_SLOT_COUNT];
 	public int totalIAPBought = 0;
@@ -119,7 +119,7 @@ public class PlayerInfo
 	{
 		if(totalIAPBought < PURCHASE_SLOT_COUNT)
 		{
-			purchasedIAPType[totalIAPBought] = iIAPItem;
+			purchasedIAPType[totalIAPBought] = iIAPItem.ToString();
 			purchasedIAPPlayTime[totalIAPBought] = UpdateAndGetTotalGameTime();
 			purchasedIAPLevel[totalIAPBought] = level;
 		}

@@ -81,7 +81,7 @@ public class IAPTests : IDisposable
 			Buy(model, IAPItem.Coins2, "GPA.1");
 			Assert.Equal(model.serverVars.coins2Amount, player.coins);
 			Assert.Equal(1, player.totalIAPBought);
-			Assert.Equal(IAPItem.Coins2, player.purchasedIAPType[0]);
+			Assert.Equal("Coins2", player.purchasedIAPType[0]);
 			Assert.Equal(model.serverVars.defaultCoins2Cost, player.totalIAPSpendingInUSD);
 			Assert.Equal("Bank:bank", model.statsHandler.iapConvertTypeAndNote[0]);
 			Assert.True(model.iAPHandler.GetAllStoredReceipts().ContainsKey("GPA.1"));
