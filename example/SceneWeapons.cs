@@ -28,6 +28,7 @@ public static partial class Scene
 	public static GameObject BuildPitchforkPrefab(string iName)
 	{
 		PitchforkWeaponScript pitchfork = NewWeaponPrefab<PitchforkWeaponScript>(iName, WeaponID.Pitchfork);
+		pitchfork.woundID = WoundID.Cut;
 		pitchfork.tip = NewWeaponChild(pitchfork.gameObject, "tip");
 		pitchfork.bloodStringName = "PitchforkBlood";
 
@@ -54,6 +55,7 @@ public static partial class Scene
 	public static GameObject BuildPipePrefab()
 	{
 		PipeWeaponScript pipe = NewWeaponPrefab<PipeWeaponScript>("Pipe", WeaponID.Pipe);
+		pipe.woundID = WoundID.Bruise;
 		NewWeaponChild(pipe.gameObject, "WaterPS").AddComponent<ParticleSystem>().enableEmission = false;
 		pipe.crankOff = NewWeaponChild(pipe.gameObject, "crankOff");
 		AddWeaponSprite(pipe.crankOff, "CrankOff");

@@ -15,8 +15,9 @@ public class WeaponScript : MonoBehaviour
 	public float destroyTime;
 	public int weaponLevelInInt;
 
-	// Damage of one hit, by level.
+	// Damage of one hit, by level, and the wound it leaves.
 	public float[] damage = new float[]{1.0f, 2.0f};
+	public WoundID woundID = WoundID.NoWound;
 
 	public GameObject[] explosionPSOnBossPrefab = new GameObject[2];
 	public float explosionForce;
@@ -89,7 +90,7 @@ public class WeaponScript : MonoBehaviour
 	{
 		if(iBodyPart != null && iBodyPart.bossScript != null)
 		{
-			iBodyPart.bossScript.AttackBoss(damage[weaponLevelInInt], 0.1f, WoundID.NoWound, weaponID, iBodyPart);
+			iBodyPart.bossScript.AttackBoss(damage[weaponLevelInInt], 0.1f, woundID, weaponID, iBodyPart);
 		}
 	}
 }

@@ -97,6 +97,7 @@ public class WeaponTests
 		Hit(pitchfork, Head, 5);
 		Hit(pitchfork, Head, 5);
 		Assert.Equal(99f, Boss.currentHP);
+		Assert.NotNull(Boss.head.GetWoundScriptByType(WoundID.Cut));
 		Assert.True(Played("PitchforkHitBoss"));
 		Assert.Equal(Head.transform.position, GameObject.Find("PS_PitchforkHit(Clone)").transform.position);
 		Assert.True(Boss.head.rigidbody.velocity.y > 0);
