@@ -1,8 +1,3 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
-using UnityEngine;
-
 /// <summary>
 /// The head's expressions; each is shown by a sprite "Expression_<name>_<level>".
 /// </summary>

@@ -17,8 +17,6 @@ public class PlayScene : MonoBehaviour
 	public Camera HUDCamera;
 	public Stage currentStage;
 
-	private List<GameObject> managedGOs = new List<GameObject>();
-
 	void Awake()
 	{
 		instance = this;
@@ -65,11 +63,10 @@ public class PlayScene : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Instantiates iPrefab and keeps it with the scene's other managed objects.
+	/// Instantiates iPrefab into the play scene.
 	/// </summary>
 	public void InstantiateManagedGO(GameObject iPrefab, Vector3 iPosition, Quaternion iRotation)
 	{
-		managedGOs.RemoveAll(go => go == null);
-		managedGOs.Add(Instantiate(iPrefab, iPosition, iRotation) as GameObject);
+		Instantiate(iPrefab, iPosition, iRotation);
 	}
 }
