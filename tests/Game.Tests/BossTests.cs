@@ -208,8 +208,16 @@ public class BossTests
 		StartPlay();
 		BodyPart body = Boss.body;
 		DraggableObject drag = body.GetComponent<DraggableObject>();
+		// Emitters and sounds that follow the drag.
+		drag.animateEmmiters = drag.turnEmmiterOn = drag.animateAudio = drag.turnAudioOn = true;
+		ParticleEmitter sweat = new GameObject("Sweat").AddComponent<ParticleEmitter>();
+		drag.emmiters = new GameObject[] { sweat.gameObject };
+		AudioRepeatScript scream = new GameObject("Scream").AddComponent<AudioRepeatScript>();
+		scream.repeatSound = new AudioClip("Scream");
+		drag.audioGameObjects = new GameObject[] { scream.gameObject };
 		Touch(TouchPhase.Began);
 		Assert.True(drag.isBeingDragged);
+		Assert.True(sweat.emit && scream.IsPlaying());
 		Assert.Equal("Expression_Scared_0", SpriteName(((BodyPartHead)Boss.head).expressionSprite));
 
 		Touch(TouchPhase.Moved, 40, 0);
@@ -221,6 +229,12 @@ public class BossTests
 		Touch(TouchPhase.Ended, 100, -50);
 		Assert.False(drag.isBeingDragged);
 		Assert.Equal(-1f, body.rigidbody.velocity.x / body.rigidbody.velocity.y, 3);
+		Assert.False(sweat.emit || scream.IsPlaying());
+
+		body.DisableColliderShortly();
+		Assert.False(body.collider.enabled);
+		Host.Run(0.15f);
+		Assert.True(body.collider.enabled);
 	}
 
 	[Fact]

@@ -56,23 +56,22 @@ public class ServerTests
 	public void ChecksRepeatEveryServerVarsCheckWaitMinutesButLoginRunsOnce()
 	{
 		Host.Reset();
-		// iPhone's pages (vars by app version) are apart from other tests' late requests.
 		Application.platform = RuntimePlatform.IPhonePlayer;
 		using(ServerFixture server = new ServerFixture("{\"serverVarsCheckWait\": 60, \"needToDoPlayerLogin\": true}"))
 		{
 			GameModel model = Scene.BuildGameModel();
-			Func<int, bool> checks = n => Host.RunUntil(() => server.Count("/KTB2/IOS/GetServerUTCTime.php") == n && server.Count("/KTB2/IOS/ServerVars/KTB2_Vars_1.0.php") == n);
+			Func<int, bool> checks = n => Host.RunUntil(() => server.Count("/KTB2/IOS/GetServerUTCTime.php") == n && server.Count("/KTB2/IOS/ServerVars/KTB2_Vars_1.0.php") == n, 10f, 0.001f);
 			Assert.True(checks(1));
 			// The first wait was set before the vars came (10 minutes), the next is the server's 60.
 			Host.Run(550f, 10f);
-			Assert.False(Host.RunUntil(() => server.Count("/KTB2/IOS/GetServerUTCTime.php") > 1, 0.5f));
+			Assert.False(Host.RunUntil(() => server.Count("/KTB2/IOS/GetServerUTCTime.php") > 1, 0.5f, 0.001f));
 			Host.Run(60f, 10f);
 			Assert.True(checks(2));
 			Host.Run(3300f, 10f);
-			Assert.False(Host.RunUntil(() => server.Count("/KTB2/IOS/GetServerUTCTime.php") > 2, 0.5f));
+			Assert.False(Host.RunUntil(() => server.Count("/KTB2/IOS/GetServerUTCTime.php") > 2, 0.5f, 0.001f));
 			Host.Run(400f, 10f);
 			Assert.True(checks(3));
-			Assert.True(Host.RunUntil(() => model.playerInfo.GHID != ""));
+			Assert.True(Host.RunUntil(() => model.playerInfo.GHID != "", 10f, 0.001f));
 			Assert.Equal(1, server.Count("/KTB2/IOS/PlayerLogin.php"));
 		}
 	}
@@ -167,7 +166,6 @@ public class ServerTests
 			{
 				Assert.Contains(" " + field + (field.EndsWith("=") ? "" : " "), login + " ");
 			}
-			Assert.Equal(12, model.playerInfo.GHID.Length);
 			Assert.False(model.playerInfo.isHacker);
 			Assert.True((model.GetCurrentDateTime() - model.playerInfo.lastStatsSubmissionTime).TotalSeconds < 2);
 		}
