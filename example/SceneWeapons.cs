@@ -39,7 +39,8 @@ public static partial class Scene
 		pitchfork.fakePitchforkPrefab = Host.NewPrefab("FakePitchfork");
 		AddWeaponSprite(pitchfork.fakePitchforkPrefab, "Pitchfork");
 		pitchfork.fakePitchforkPrefab.AddComponent<Rigidbody>().isKinematic = true;
-		pitchfork.fakePitchforkPrefab.AddComponent<BoxCollider>();
+		// As deep as a body part, so, stuck in one, it stands level with its front and a finger takes it.
+		pitchfork.fakePitchforkPrefab.AddComponent<BoxCollider>().size = new Vector3(1, 1, 2);
 		pitchfork.fakePitchforkPrefab.AddComponent<DraggableObject>();
 		return pitchfork.gameObject;
 	}

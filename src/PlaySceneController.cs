@@ -57,16 +57,21 @@ public class PlaySceneController : MonoBehaviour
 		fingerTouchedGO[iIndex] = null;
 		fingerOnWeapon[iIndex] = false;
 
-		// A draggable object under the finger comes first, then a button.
+		// The draggable object in front under the finger comes first, as a ray from the camera would take it:
+		// the collider nearest the camera, and among equals the one listed last (drawn on top); then a button.
+		float frontZ = float.PositiveInfinity;
 		foreach (Collider touchedCollider in Physics.OverlapSphere(iWorldPos, TOUCH_RADIUS))
 		{
 			GameObject touchedGO = touchedCollider.gameObject;
 			DraggableObject draggable = touchedGO.GetComponent<DraggableObject>();
 			if (draggable != null && draggable.isDraggable)
 			{
-				fingerDraggable[iIndex] = draggable;
-				fingerTouchedGO[iIndex] = touchedGO;
-				break;
+				if (touchedCollider.bounds.min.z <= frontZ)
+				{
+					frontZ = touchedCollider.bounds.min.z;
+					fingerDraggable[iIndex] = draggable;
+				}
+				continue;
 			}
 			if (fingerTouchedGO[iIndex] == null)
 			{
@@ -81,6 +86,7 @@ public class PlaySceneController : MonoBehaviour
 		if (fingerDraggable[iIndex] != null)
 		{
 			fingerButton[iIndex] = null;
+			fingerTouchedGO[iIndex] = fingerDraggable[iIndex].gameObject;
 			fingerDraggable[iIndex].touchBegan(iScreenPos);
 		}
 		else if (fingerButton[iIndex] != null)

@@ -125,7 +125,6 @@ namespace UnityEngine
 			collision.relativeVelocity = iRelativeVelocity;
 			ContactPoint contact = new ContactPoint();
 			contact.thisCollider = iThisCollider != null ? iThisCollider : iSelf.collider;
-			contact.otherCollider = iOther.collider;
 			contact.point = (iSelf.transform.position + iOther.transform.position) * 0.5f;
 			collision.contacts = new ContactPoint[] { contact };
 			SendPhysics(iSelf, "OnCollisionEnter", collision);

@@ -60,7 +60,6 @@ namespace UnityEngine
 	{
 		public Vector3 point { get; set; }
 		public Collider thisCollider { get; set; }
-		public Collider otherCollider { get; set; }
 	}
 
 	/// <summary>Built by Host.Collide about the other object.</summary>

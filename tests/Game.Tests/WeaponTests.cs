@@ -152,13 +152,32 @@ public class WeaponTests
 		Host.Frame();
 		Assert.Empty(pitchfork.GetComponentsInChildren<HingeJoint>());
 
-		// Released while stuck: a fake stays on the head until stabTime.
+		// Released while stuck: a fake stays on the head; a finger on it takes the real pitchfork, stuck again.
 		Host.Run(1);
 		Stab(pitchfork, Head);
 		drag.touchEnded(Vector3.zero);
 		Host.Frame();
 		GameObject fake = GameObject.Find("FakePitchfork(Clone)");
+		Vector3 stuckAt = fake.transform.position;
 		Assert.Equal(GHConst.POS_OFF_SCREEN, pitchfork.transform.position);
+		Vector2 onFake = new Vector2(480 + 64 * stuckAt.x, 320 + 64 * stuckAt.y);
+		Host.SetTouches(new Touch { phase = TouchPhase.Began, position = onFake });
+		Host.Frame();
+		Host.SetTouches();
+		Host.Frame();
+		Assert.True(fake == null);
+		Assert.True(drag.isBeingDragged);
+		Assert.Equal(stuckAt, pitchfork.transform.position);
+		joints = pitchfork.GetComponentsInChildren<HingeJoint>();
+		Assert.Equal(2, joints.Length);
+		Assert.Same(Boss.head.rigidbody, joints[1].connectedBody);
+
+		// Let go again: the new fake stays until stabTime.
+		Host.SetTouches(new Touch { phase = TouchPhase.Ended, position = onFake });
+		Host.Frame();
+		Host.SetTouches();
+		fake = GameObject.Find("FakePitchfork(Clone)");
+		Assert.NotNull(fake);
 		Host.Run(5);
 		Assert.True(fake == null);
 		Assert.Empty(pitchfork.GetComponentsInChildren<HingeJoint>());
