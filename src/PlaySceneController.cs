@@ -86,7 +86,6 @@ public class PlaySceneController : MonoBehaviour
 		if (fingerDraggable[iIndex] != null)
 		{
 			fingerButton[iIndex] = null;
-			fingerTouchedGO[iIndex] = fingerDraggable[iIndex].gameObject;
 			fingerDraggable[iIndex].touchBegan(iScreenPos);
 		}
 		else if (fingerButton[iIndex] != null)

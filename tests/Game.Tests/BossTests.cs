@@ -22,7 +22,7 @@ public class BossTests
 	static string SpriteName(tk2dSprite iSprite) { return iSprite.spriteNames[iSprite.spriteId]; }
 
 	// One frame of one finger at screen offset (iX, iY) from the centre, where the body is.
-	static void Touch(TouchPhase iPhase, float iX = 0, float iY = 0)
+	internal static void Touch(TouchPhase iPhase, float iX = 0, float iY = 0)
 	{
 		Host.SetTouches(new Touch { fingerId = 0, phase = iPhase, position = new Vector2(Screen.width / 2f + iX, Screen.height / 2f + iY) });
 		Host.Frame();

@@ -160,10 +160,7 @@ public class WeaponTests
 		GameObject fake = GameObject.Find("FakePitchfork(Clone)");
 		Vector3 stuckAt = fake.transform.position;
 		Assert.Equal(GHConst.POS_OFF_SCREEN, pitchfork.transform.position);
-		Vector2 onFake = new Vector2(480 + 64 * stuckAt.x, 320 + 64 * stuckAt.y);
-		Host.SetTouches(new Touch { phase = TouchPhase.Began, position = onFake });
-		Host.Frame();
-		Host.SetTouches();
+		BossTests.Touch(TouchPhase.Began, 64 * stuckAt.x, 64 * stuckAt.y);
 		Host.Frame();
 		Assert.True(fake == null);
 		Assert.True(drag.isBeingDragged);
@@ -173,9 +170,7 @@ public class WeaponTests
 		Assert.Same(Boss.head.rigidbody, joints[1].connectedBody);
 
 		// Let go again: the new fake stays until stabTime.
-		Host.SetTouches(new Touch { phase = TouchPhase.Ended, position = onFake });
-		Host.Frame();
-		Host.SetTouches();
+		BossTests.Touch(TouchPhase.Ended, 64 * stuckAt.x, 64 * stuckAt.y);
 		fake = GameObject.Find("FakePitchfork(Clone)");
 		Assert.NotNull(fake);
 		Host.Run(5);
