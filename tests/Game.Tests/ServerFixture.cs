@@ -12,6 +12,7 @@ public sealed class ServerFixture : IDisposable
 	private readonly string oldUrl = Environment.GetEnvironmentVariable("GH_SERVER_URL");
 	private readonly TextWriter oldOut = Console.Out;
 	private readonly StringWriter output = new StringWriter();
+	private readonly TextWriter writer;
 	private static int fixtureCount = 0;
 	private readonly string path = "/test" + ++fixtureCount + "/";
 	private readonly bool isRunning;
@@ -28,13 +29,15 @@ public sealed class ServerFixture : IDisposable
 
 		File.WriteAllText(Path.Combine(folder, "KTB2_Vars.json"), iVars ?? File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "KTB2_Vars.json")));
 		File.WriteAllText(Path.Combine(folder, "PlayerLogin.json"), iLogin);
-		Console.SetOut(TextWriter.Synchronized(output));
+		writer = TextWriter.Synchronized(output);
+		Console.SetOut(writer);
 		if(iIsRunning) GameServer.Start(port, folder);
 		isRunning = iIsRunning;
 		Environment.SetEnvironmentVariable("GH_SERVER_URL", "http://127.0.0.1:" + port + path);
 	}
 
-	public string Log { get { return output.ToString(); } }
+	/// <summary>Read under the lock the synchronized writer takes for each of the server thread's writes.</summary>
+	public string Log { get { lock(writer) return output.ToString(); } }
 
 	/// <summary>The request lines ("GameServer: /path field=value ...") under this fixture's path holding iText.</summary>
 	public IEnumerable<string> Lines(string iText)
