@@ -312,13 +312,8 @@ public class WeaponTests
 		WeaponScript spray = Throw<WeaponScript>(manager, new Vector3(-2, 2, 0), "PepperSpray");
 		ParticleSystem sprayPS = spray.transform.Find("SprayPS").particleSystem;
 		// A finger put on the spray leads it, 64 pixels a unit from the screen centre.
-		foreach (TouchPhase phase in new TouchPhase[]{TouchPhase.Began, TouchPhase.Moved})
-		{
-			float x = phase == TouchPhase.Began ? -2 : -1;
-			Host.SetTouches(new Touch { phase = phase, position = new Vector2(480 + 64 * x, 320 - 64 * x) });
-			Host.Frame();
-		}
-		Host.SetTouches();
+		BossTests.Touch(TouchPhase.Began, 64 * -2, 64 * 2);
+		BossTests.Touch(TouchPhase.Moved, 64 * -1, 64 * 1);
 		Assert.Equal(new Vector3(-1.5f, 1.5f, -0.27f), spray.transform.position);
 		Assert.Equal(-1, spray.transform.localScale.x);
 
