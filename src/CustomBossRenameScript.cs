@@ -46,6 +46,12 @@ public class CustomBossRenameScript : CustomBossButtonScript
 		}
 		alreadyClicked = false;
 
+		// A cancelled edit is dropped and the saved name kept.
+		if(keyboard.wasCanceled)
+		{
+			yield break;
+		}
+
 		// The name is cut to 24 characters; an empty name is saved but shows defaultName on
 		// screen.
 		string name = keyboard.text;

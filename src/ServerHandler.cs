@@ -90,11 +90,11 @@ public class ServerHandler : MonoBehaviour
 		}
 		isConnectedToGHServer = tempIsConnected;
 		
-		if(isConnectedToGHServer)
+		// If the ServerTime parse failed, serverTime stays DateTime.MinValue and no time is set from it.
+		if(isConnectedToGHServer && serverTime != DateTime.MinValue)
 		{
 			// Offset is server minus device, so adding it to device UTC gives server time; a
-			// device clock 5 minutes fast yields -5 minutes. If the ServerTime parse failed,
-			// serverTime stays DateTime.MinValue and the offset becomes a huge negative span.
+			// device clock 5 minutes fast yields -5 minutes.
 			SetDeviceTimeOffset(serverTime-DateTime.UtcNow);
 			PlayerInfo playerInfo = GameModel.instance.playerInfo;
 			playerInfo.SetLastConnectToGHServerTime(serverTime);

@@ -300,6 +300,14 @@ public class MenuTests
 		Assert.Equal("The Very Big Boss Of The", Player.customBossName);
 		Assert.Equal(Player.customBossName, rename.currentName.Text);
 
+		// A cancelled edit keeps the saved name.
+		Fingers(TouchPhase.Began, 0, 256);
+		TouchScreenKeyboard.lastOpened.text = "Nobody";
+		TouchScreenKeyboard.lastOpened.wasCanceled = true;
+		Host.Run(0.2f);
+		Assert.Equal("The Very Big Boss Of The", Player.customBossName);
+		Assert.Equal(Player.customBossName, rename.currentName.Text);
+
 		Fingers(TouchPhase.Began, 0, 256);
 		TouchScreenKeyboard.lastOpened.text = "";
 		TouchScreenKeyboard.lastOpened.done = true;

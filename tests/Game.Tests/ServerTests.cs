@@ -45,6 +45,13 @@ public class ServerTests
 			GameModel model = Scene.BuildGameModel();
 			Assert.True(Host.RunUntil(() => server.Log.Contains("player not conencted to gh server!")));
 			Assert.False(model.serverHandler.isConnectedToGHServer);
+
+			// A clock page that answers with a ServerTime that can't be read sets no time either.
+			System.IO.File.WriteAllText(Application.persistentDataPath + "/GetServerUTCTime.php", "{\"ServerTime\": \"soon\"}");
+			typeof(ServerHandler).GetProperty("baseGHServerURL").SetValue(model.serverHandler, "file://" + Application.persistentDataPath + "/");
+			model.serverHandler.CheckConnectionToGHServer();
+			Assert.True(Host.RunUntil(() => model.serverHandler.isConnectedToGHServer));
+			Assert.Equal(DateTime.MinValue, model.playerInfo.lastConnectToGHServerTime);
 			Assert.Equal(TimeSpan.Zero, model.playerInfo.deviceTimeOffset);
 			Assert.True(model.playerInfo.needToUpdateInstalledDateTimeFromServer);
 			Assert.Equal(0, model.playerInfo.diamonds);
