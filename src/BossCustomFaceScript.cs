@@ -43,6 +43,7 @@ public class BossCustomFaceScript : MonoBehaviour
 
         if(www.error != null) {
             print("ERROR : " + www.error);
+            www.Dispose();
         }
         else  {
             Texture2D tempTexture = www.texture;

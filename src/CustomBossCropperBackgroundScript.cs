@@ -160,12 +160,12 @@ public class CustomBossCropperBackgroundScript : CustomBossButtonScript
 		}
 		else if(iTouchType == CustomBossButtonScript.TouchType.OnEnded)
 		{
-			fingerActive[index] = false;
-
-			if(fingersTouching > 0)
+			// Only a finger that was counted on a move is taken off the count.
+			if(fingerActive[index] && fingersTouching > 0)
 			{
 				fingersTouching--;
 			}
+			fingerActive[index] = false;
 		}
 	}
 	

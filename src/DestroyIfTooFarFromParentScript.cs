@@ -76,6 +76,6 @@ public class DestroyIfTooFarFromParentScript : MonoBehaviour {
 
 	private void OnDestroy()
 	{
-		destroyIfTooFarDelegate += destroyIfTooFarHandler;
+		destroyIfTooFarDelegate -= destroyIfTooFarHandler;
 	}
 }

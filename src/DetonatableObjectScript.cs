@@ -43,8 +43,9 @@ public class DetonatableObjectScript : MonoBehaviour
 				Destroy(gameObject);
 			}
 		}
-		else if (!DoDestroyOnDetonate && detonateCall != null)
+		else if (canDetonate && !detonated && !DoDestroyOnDetonate && detonateCall != null)
 		{
+			detonated = true;
 			detonateCall();
 		}
 	}

@@ -16,10 +16,9 @@ public class PassThroughWeaponScript : WeaponScript
 			hasCollidedBoss = true;
 			SendBossDamage(iCollider);
 			
-			// Stopping by name only halts coroutines started by name, so a timer started with the
-			// IEnumerator overload keeps running alongside the new one.
+			// Started by name, so that stopping it by name halts an earlier timer.
 			StopCoroutine("RunHitCoolDownTimer");
-			StartCoroutine(RunHitCoolDownTimer());
+			StartCoroutine("RunHitCoolDownTimer");
 			
             DoExplosion( explosionPSOnBossPrefab[ weaponLevelInInt ],
                          explosionForce,
@@ -47,7 +46,7 @@ public class PassThroughWeaponScript : WeaponScript
 				SendBossDamage(iCollider);
 				
 				StopCoroutine("RunHitCoolDownTimer");
-				StartCoroutine(RunHitCoolDownTimer());
+				StartCoroutine("RunHitCoolDownTimer");
 				
 	            DoExplosion( explosionPSOnBossPrefab[ weaponLevelInInt ],
 	                         explosionForce,
