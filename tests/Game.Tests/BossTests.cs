@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J12-J16: the boss spawned by the play scene's start, hit, wounded and dragged by touches.
+// The boss spawned by the play scene's start, hit, wounded and dragged by touches.
 public class BossTests
 {
 	static PlayScene StartPlay(BossID iLastSelected = BossID.BossJoeTeacher)
@@ -30,7 +30,7 @@ public class BossTests
 	}
 
 	[Fact]
-	public void J12_StartSpawnsLastSelectedBossWithDefaultHPAndEffects()
+	public void StartSpawnsLastSelectedBossWithDefaultHPAndEffects()
 	{
 		BossID told = BossID.None;
 		BossHandler.spawnBossDelegate = iBossID => told = iBossID;
@@ -62,7 +62,7 @@ public class BossTests
 	}
 
 	[Fact]
-	public void J13_ResetMoveRemoveReviveKinematic()
+	public void ResetMoveRemoveReviveKinematic()
 	{
 		PlayScene playScene = StartPlay();
 		BossHandler handler = playScene.bossHandler;
@@ -125,7 +125,7 @@ public class BossTests
 	}
 
 	[Fact]
-	public void J14_HardTableHitHurtsOnlyFromTheBodyAndHopLands()
+	public void HardTableHitHurtsOnlyFromTheBodyAndHopLands()
 	{
 		StartPlay();
 		GameObject table = GameObject.Find("Table");
@@ -161,7 +161,7 @@ public class BossTests
 	}
 
 	[Fact]
-	public void J15_WoundsGrowToTheTopLevelAndLooksFollowTheHP()
+	public void WoundsGrowToTheTopLevelAndLooksFollowTheHP()
 	{
 		StartPlay();
 		BodyPart head = Boss.head;
@@ -203,7 +203,7 @@ public class BossTests
 	}
 
 	[Fact]
-	public void J16_FingerDragsTheBodyAndFlicksIt()
+	public void FingerDragsTheBodyAndFlicksIt()
 	{
 		StartPlay();
 		BodyPart body = Boss.body;

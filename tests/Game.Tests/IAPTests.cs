@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// J7-J11: IAPHandler as GameModel joins it, against the billing stand-ins (unpaid unless a test pays).
+// IAPHandler as GameModel joins it, against the billing stand-ins (unpaid unless a test pays).
 public class IAPTests : IDisposable
 {
 	const string COINS1 = "com.evtazocorp.kicktheboss2android.coins1";

@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// J25-J30: boss menus and the custom boss screens, built by the example's Scene code.
+// Boss menus and the custom boss screens, built by the example's Scene code.
 public class MenuTests
 {
 	static PlayerInfo Player { get { return GameModel.instance.playerInfo; } }
@@ -64,7 +64,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J25_BossInfoNamesByLanguageAndUnlockTellsAfterTheChange()
+	public void BossInfoNamesByLanguageAndUnlockTellsAfterTheChange()
 	{
 		Host.Reset();
 		Scene.BuildGameModel();
@@ -85,7 +85,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J26_LockedBossItemShowsDiamondsOverCoinsTapsAndUnlocks()
+	public void LockedBossItemShowsDiamondsOverCoinsTapsAndUnlocks()
 	{
 		Host.Reset();
 		Scene.BuildGameModel();
@@ -133,7 +133,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J27_BannerPlaysEditsRelabelsAndShowsFaceAndCostume()
+	public void BannerPlaysEditsRelabelsAndShowsFaceAndCostume()
 	{
 		Host.Reset();
 		Scene.BuildGameModel();
@@ -165,7 +165,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J28_FaceLoadsFromThePngOnceThenIsReusedAndNoFileIsTold()
+	public void FaceLoadsFromThePngOnceThenIsReusedAndNoFileIsTold()
 	{
 		Host.Reset();
 		Scene.BuildGameModel();
@@ -197,7 +197,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J29_PhotoPannedAndZoomedByTouchesIsCutUnderTheCropper()
+	public void PhotoPannedAndZoomedByTouchesIsCutUnderTheCropper()
 	{
 		Texture2D photo = Photo();
 		CustomBossImageCropperScript screen = StartCropper(photo);
@@ -279,7 +279,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J30_NameTypedOnOneKeyboardIsCutTo24AndEmptyShowsTheDefault()
+	public void NameTypedOnOneKeyboardIsCutTo24AndEmptyShowsTheDefault()
 	{
 		Host.Reset();
 		Scene.BuildGameModel();

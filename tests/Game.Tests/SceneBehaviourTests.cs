@@ -3,14 +3,14 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// J31-J35: the scene behaviours, run by the engine stand-in frame by frame.
+// The scene behaviours, run by the engine stand-in frame by frame.
 public class SceneBehaviourTests
 {
 	static T Add<T>(string iName) where T : Component { return new GameObject(iName).AddComponent<T>(); }
 	static void Near(float iExpected, float iActual) { Assert.True(Math.Abs(iExpected - iActual) < 0.01f, iExpected + " vs " + iActual); }
 
 	[Fact]
-	public void J31_RotateScaleShakeSplatBall()
+	public void RotateScaleShakeSplatBall()
 	{
 		Host.Reset();
 		AutoRotateScript rotate = Add<AutoRotateScript>("Saw");
@@ -40,7 +40,7 @@ public class SceneBehaviourTests
 	}
 
 	[Fact]
-	public void J31_SwayFlipsEvery11FramesAndRadialShakeReturns()
+	public void SwayFlipsEvery11FramesAndRadialShakeReturns()
 	{
 		Host.Reset();
 		AutoRotateScript rotate = Add<AutoRotateScript>("Saw");
@@ -60,7 +60,7 @@ public class SceneBehaviourTests
 	}
 
 	[Fact]
-	public void J32_RepeatLoopStartsStopsAndNeverDoubles()
+	public void RepeatLoopStartsStopsAndNeverDoubles()
 	{
 		Host.Reset();
 		AudioRepeatScript loop = Add<AudioRepeatScript>("Chainsaw");
@@ -82,7 +82,7 @@ public class SceneBehaviourTests
 	}
 
 	[Fact]
-	public void J32_CollideSoundNamesSpeedCoolDownAndDrag()
+	public void CollideSoundNamesSpeedCoolDownAndDrag()
 	{
 		Host.Reset();
 		AudioCollideScript bonk = Add<AudioCollideScript>("Ball");
@@ -128,7 +128,7 @@ public class SceneBehaviourTests
 	}
 
 	[Fact]
-	public void J33_EmitterStopsThenGoesAndResetRestartsClock()
+	public void EmitterStopsThenGoesAndResetRestartsClock()
 	{
 		Host.Reset();
 		ParticleEmitter sparks = Add<ParticleEmitter>("Sparks");
@@ -146,7 +146,7 @@ public class SceneBehaviourTests
 	}
 
 	[Fact]
-	public void J33_ObjectTimerPuffCallbackAndReset()
+	public void ObjectTimerPuffCallbackAndReset()
 	{
 		Host.Reset();
 		AutoDestroyObject junk = Add<AutoDestroyObject>("Junk");
@@ -167,7 +167,7 @@ public class SceneBehaviourTests
 	}
 
 	[Fact]
-	public void J33_FadeAndJumpOffScreenThenDestroy()
+	public void FadeAndJumpOffScreenThenDestroy()
 	{
 		Host.Reset();
 		GameObject hat = new GameObject("Hat");
@@ -198,7 +198,7 @@ public class SceneBehaviourTests
 	}
 
 	[Fact]
-	public void J34_TooFarCallsBackAndGoesInReachOnlyScriptGoes()
+	public void TooFarCallsBackAndGoesInReachOnlyScriptGoes()
 	{
 		Host.Reset();
 		BoxCollider boss = Add<BoxCollider>("Boss");
@@ -223,7 +223,7 @@ public class SceneBehaviourTests
 	}
 
 	[Fact]
-	public void J35_DetonatesOnceAfterDelay()
+	public void DetonatesOnceAfterDelay()
 	{
 		Host.Reset();
 		DetonatableObjectScript bomb = Add<DetonatableObjectScript>("Bomb");

@@ -5,7 +5,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// J2-J6: ServerHandler as GameModel joins it, against the game server's stand-in.
+// ServerHandler as GameModel joins it, against the game server's stand-in.
 public class ServerTests
 {
 	[Fact]

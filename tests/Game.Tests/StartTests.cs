@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// J1: the start, as the example builds it, against the game server's stand-in.
+// The start, as the example builds it, against the game server's stand-in.
 public class StartTests
 {
 	[Fact]

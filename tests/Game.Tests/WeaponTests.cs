@@ -2,8 +2,7 @@ using UnityEngine;
 using Xunit;
 using TouchType = CustomBossButtonScript.TouchType;
 
-// J17-J24 and the weapon branches of J33, J35: weapons made by their managers on the spawned boss,
-// hit by the host's collisions and triggers.
+// Weapons made by their managers on the spawned boss, hit by the host's collisions and triggers.
 public class WeaponTests
 {
 	static BossScript Boss { get { return PlayScene.instance.GetCurrentBoss(); } }
@@ -40,7 +39,7 @@ public class WeaponTests
 	static bool Played(string iClip) { return Host.playedSounds.Exists(s => s.clipName == iClip); }
 
 	[Fact]
-	public void J17_TouchesThrowPitchforksIntoTheSlotsTheLevelAllows()
+	public void TouchesThrowPitchforksIntoTheSlotsTheLevelAllows()
 	{
 		WeaponManager manager = StartPlay(Scene.BuildPitchforkManager);
 		// Screen centre is world (0, 0); 64 pixels a unit. A swipe at (-3, 3) to the right.
@@ -88,7 +87,7 @@ public class WeaponTests
 	}
 
 	[Fact]
-	public void J18_PitchforkHitsAtSpeedOncePerCoolDownAndBleeds()
+	public void PitchforkHitsAtSpeedOncePerCoolDownAndBleeds()
 	{
 		WeaponManager manager = StartPlay(Scene.BuildPitchforkManager);
 		WeaponScript pitchfork = Throw<WeaponScript>(manager, new Vector3(-1, 1.2f, 0), "Pitchfork");
@@ -129,7 +128,7 @@ public class WeaponTests
 	}
 
 	[Fact]
-	public void J18_HeldPitchforkStabsAndUnstabsAfterStabTimeOrWhenPulledAway()
+	public void HeldPitchforkStabsAndUnstabsAfterStabTimeOrWhenPulledAway()
 	{
 		WeaponManager manager = StartPlay(Scene.BuildPitchforkManager);
 		WeaponScript pitchfork = Throw<WeaponScript>(manager, new Vector3(-1, 1.2f, 0), "Pitchfork");
@@ -201,7 +200,7 @@ public class WeaponTests
 	}
 
 	[Fact]
-	public void J19_DraggedPitchforkAimsAtTheBossAndFlipsWithACoolDown()
+	public void DraggedPitchforkAimsAtTheBossAndFlipsWithACoolDown()
 	{
 		WeaponManager manager = StartPlay(Scene.BuildPitchforkManager);
 		WeaponScript pitchfork = Throw<WeaponScript>(manager, new Vector3(-2, 0, 0), "Pitchfork");
@@ -221,7 +220,7 @@ public class WeaponTests
 	}
 
 	[Fact]
-	public void J20_PassThroughHitsOncePerCoolDownOnEnterAndWhileStaying()
+	public void PassThroughHitsOncePerCoolDownOnEnterAndWhileStaying()
 	{
 		WeaponManager manager = StartPlay(() => Scene.BuildWeaponManager(Scene.BuildPassThroughPrefab()));
 		PassThroughWeaponScript weapon = Throw<PassThroughWeaponScript>(manager, Vector3.zero, "PassThrough");
@@ -241,7 +240,7 @@ public class WeaponTests
 	}
 
 	[Fact]
-	public void J21_PlankSpikeSticksAtLowSpeedAndRatedRDropsTheHead()
+	public void PlankSpikeSticksAtLowSpeedAndRatedRDropsTheHead()
 	{
 		WeaponManager manager = StartPlay(() => Scene.BuildWeaponManager(Scene.BuildPlankPrefab()));
 		WeaponScript plank = Throw<WeaponScript>(manager, Vector3.zero, "Plank");
@@ -276,7 +275,7 @@ public class WeaponTests
 	}
 
 	[Fact]
-	public void J22_PipeShakesTheBossRunsWaterAfterTenHitsAndRatedRSeversOnDeath()
+	public void PipeShakesTheBossRunsWaterAfterTenHitsAndRatedRSeversOnDeath()
 	{
 		WeaponManager manager = StartPlay(() => Scene.BuildWeaponManager(Scene.BuildPipePrefab()));
 		WeaponScript pipe = Throw<WeaponScript>(manager, Vector3.zero, "Pipe");
@@ -304,7 +303,7 @@ public class WeaponTests
 	}
 
 	[Fact]
-	public void J23_PepperSprayFollowsTheFingerSpraysInCyclesAndHurtsTheBoss()
+	public void PepperSprayFollowsTheFingerSpraysInCyclesAndHurtsTheBoss()
 	{
 		WeaponManager manager = StartPlay(() => Scene.BuildWeaponManager(Scene.BuildPepperSprayPrefab()));
 		manager.weaponLevel = 1;
@@ -364,7 +363,7 @@ public class WeaponTests
 	}
 
 	[Fact]
-	public void J24_J33_J35_PlatesAutoDestroyAndDetonateThroughDestroyWeapon()
+	public void PlatesAutoDestroyAndDetonateThroughDestroyWeapon()
 	{
 		WeaponManager manager = StartPlay(() => Scene.BuildWeaponManager(Scene.BuildPlatesPrefab()));
 		manager.maxCountPreventsCreation = true;
