@@ -168,7 +168,7 @@ public class PepperSprayWeaponScript : SlashWeaponScript
 				GameObject go = icollider.gameObject;
 				explosionCoolDownTimer = explosionCoolDown;
 				
-				if(go.tag == "BodyPart" || !canOnlySlashBoss)
+				if(go.tag == GHConst.TAG_BODY_PART || !canOnlySlashBoss)
 				{
 					// icollider.rigidbody must exist here, or this throws.
 					Vector3 velocity = icollider.rigidbody.velocity;
@@ -199,7 +199,7 @@ public class PepperSprayWeaponScript : SlashWeaponScript
 									icollider.transform.position);
 					}
 					
-					if(go.tag == "BodyPart")
+					if(go.tag == GHConst.TAG_BODY_PART)
 					{
 						GHTool.PlaySound(collideBossSounds, transform.position);
 						SendBossDamage(go.GetComponent<BodyPart>());

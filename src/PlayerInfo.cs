@@ -9,7 +9,7 @@ using UnityEngine;
 /// </summary>
 public class PlayerInfo
 {
-	private const int PURCHASE_SLOT_COUNT = 3;
+	public const int PURCHASE_SLOT_COUNT = 3;
 
 	// Server and device
 	public string GHID = string.Empty;

@@ -347,7 +347,7 @@ public class ServerHandler : MonoBehaviour
 		form.AddField("lastSavedDateTime",playerInfo.lastSavedDateTime.ToString("yyyy-MM-dd HH:mm:ss"));
 
 		// Exactly three IAP slots are sent; the purchase arrays must hold at least three entries.
-		for(int i = 0;i < 3;i++)
+		for(int i = 0;i < PlayerInfo.PURCHASE_SLOT_COUNT;i++)
 		{
 			form.AddField("IAP" + i,playerInfo.purchasedIAPType[i].ToString());
 			form.AddField("IAP" + i + "_PlayTime",playerInfo.purchasedIAPPlayTime[i].ToString());
@@ -386,7 +386,7 @@ public class ServerHandler : MonoBehaviour
 		}
 		form.AddField("totalIAPConvert",statsHandler.totalIAPConvert);
 		
-		for(int i = 0;i < 5;i++)
+		for(int i = 0;i < StatsHandler.IAP_CONVERT_LOG_COUNT;i++)
 		{
 			form.AddField("iapConvertTypeAndNote_" + i,statsHandler.iapConvertTypeAndNote[i]);
 		}

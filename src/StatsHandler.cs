@@ -9,7 +9,7 @@ using UnityEngine;
 public class StatsHandler
 {
 	public static readonly int INCOME_TYPE_COUNT = Enum.GetValues(typeof(IncomeType)).Length;
-	private const int IAP_CONVERT_LOG_COUNT = 5;
+	public const int IAP_CONVERT_LOG_COUNT = 5;
 
 	// Chest game
 	public int[] chestGameTemplateDiamondSpent = new int[ChestGame.TEMPLATE_COUNT];
