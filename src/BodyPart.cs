@@ -139,11 +139,11 @@ public class BodyPart : MonoBehaviour
 	
 	public tk2dSprite GetBodyPartSprite()
 	{
-        tk2dSprite bodyPartSprite2 = this.bodyPartSprite;
-        if (bodyPartSprite2 == null) {
-            bodyPartSprite2 = gameObject.GetComponent<tk2dSprite>();
+        tk2dSprite sprite = this.bodyPartSprite;
+        if (sprite == null) {
+            sprite = gameObject.GetComponent<tk2dSprite>();
         }
-		return bodyPartSprite2;
+		return sprite;
 	}
 
     private bool isDisablingColliderShortly = false;
@@ -175,14 +175,14 @@ public class BodyPart : MonoBehaviour
 
     virtual public void SetWoundSequence(int iSequence)
     {
-        tk2dSprite iSprite = GetBodyPartSprite();
+        tk2dSprite sprite = GetBodyPartSprite();
 
 
-        int spriteID = iSprite.GetSpriteIdByName(bodyPartType.ToString() + iSequence);
+        int spriteID = sprite.GetSpriteIdByName(bodyPartType.ToString() + iSequence);
         // Uses 0 as "not found", so a sprite whose real ID is 0 can never be picked.
         if (spriteID != 0)
         {
-            iSprite.spriteId = spriteID;
+            sprite.spriteId = spriteID;
         }
         else
         {
@@ -190,10 +190,10 @@ public class BodyPart : MonoBehaviour
             // stays as it is.
             for (int i = iSequence - 1; i >= 0; i--)
             {
-                spriteID = iSprite.GetSpriteIdByName(bodyPartType.ToString() + i);
+                spriteID = sprite.GetSpriteIdByName(bodyPartType.ToString() + i);
                 if (spriteID != 0)
                 {
-                    iSprite.spriteId = spriteID;
+                    sprite.spriteId = spriteID;
                     break;
                 }
             }

@@ -119,9 +119,9 @@ public class BossHandler : MonoBehaviour {
         // The old reference is kept before spawning because SpawnBoss overwrites currentBoss;
         // removing afterwards leaves the new boss current.
         BossScript removedBoss = currentBoss;
-		BossScript temp = SpawnBoss(iBossID, iSpawnPos, true, oldHP);
+		BossScript newBoss = SpawnBoss(iBossID, iSpawnPos, true, oldHP);
         RemoveBoss(removedBoss);
-        return temp;
+        return newBoss;
 	}
 	
 	public BossScript SpawnBoss(BossID iBossID, Vector3 iSpawnPos)

@@ -10,7 +10,7 @@ using UnityEngine;
 public class BossScript : MonoBehaviour
 {
 	public delegate void BossDeathDelegate(bool iIsDramaticKill, BossID iBossID, WeaponID iWeaponID, BodyPart iBodyPart);
-	public static BossScript.BossDeathDelegate bossDeathDelegate;
+	public static BossDeathDelegate bossDeathDelegate;
 
 	// A killing blow of at least this much damage is a dramatic kill.
 	private const float DRAMATIC_KILL_DAMAGE = 10f;

@@ -190,11 +190,11 @@ public class CustomBossCropperBackgroundScript : CustomBossButtonScript
 		// never be zoomed smaller than the crop square.
 		if(PixelHeight < PixelWidth)
 		{
-			zoomMin = cropperUnitLength/((float)PixelHeight/pixelsPerUnit);
+			zoomMin = cropperUnitLength/(PixelHeight/pixelsPerUnit);
 		}
 		else
 		{
-			zoomMin = cropperUnitLength/((float)PixelWidth/pixelsPerUnit);
+			zoomMin = cropperUnitLength/(PixelWidth/pixelsPerUnit);
 		}
 
 		// Images smaller than the cropper, or already cropped, start at minimum zoom; a cropped
@@ -231,12 +231,12 @@ public class CustomBossCropperBackgroundScript : CustomBossButtonScript
 
 		// Texture offset is negated to get the cropper's offset over the image, then rotated into
 		// the unrotated texture's axes.
-		float float_x = cropSize/zoomScale, float_y, pos_x = -textureTransform.localPosition.x, pos_y = -textureTransform.localPosition.y;
+		float cropLength = cropSize/zoomScale, swap, pos_x = -textureTransform.localPosition.x, pos_y = -textureTransform.localPosition.y;
 		if(currentRotation == 1)
 		{
-			float_y = pos_x;
+			swap = pos_x;
 			pos_x = -pos_y;
-			pos_y = float_y;
+			pos_y = swap;
 		}
 		else if(currentRotation == 2)
 		{
@@ -245,15 +245,15 @@ public class CustomBossCropperBackgroundScript : CustomBossButtonScript
 		}
 		else if(currentRotation == 3)
 		{
-			float_y = pos_x;
+			swap = pos_x;
 			pos_x = pos_y;
-			pos_y = -float_y;
+			pos_y = -swap;
 		}
 		// Convert from world units to texture pixels around the texture centre, moving from the
 		// square's centre to its corner.
-		pos_x = texture.width/2 + (int)(pos_x*pixelsPerUnit/zoomScale - float_x/2);
-		pos_y = texture.height/2 + (int)(pos_y*pixelsPerUnit/zoomScale - float_x/2);
-		CropImage.Crop(texture, (int)float_x, (int)float_x, (int)pos_x, (int)pos_y);
+		pos_x = texture.width/2 + (int)(pos_x*pixelsPerUnit/zoomScale - cropLength/2);
+		pos_y = texture.height/2 + (int)(pos_y*pixelsPerUnit/zoomScale - cropLength/2);
+		CropImage.Crop(texture, (int)cropLength, (int)cropLength, (int)pos_x, (int)pos_y);
 		CropImage.Rotate(texture, currentRotation);
 	}
 	

@@ -103,7 +103,7 @@ public class CustomBossImageCropperScript : MonoBehaviour
 		// Mesh size is matched to the texture's pixel size; the mesh is meshUnits wide in local
 		// units, and x is stretched by the aspect ratio.
 		meshRatio = texture.height/(pixelsPerUnit*meshUnits);
-		textureMesh.transform.localScale = new Vector3(meshRatio*((float)texture.width/(float)texture.height), meshRatio, meshRatio);
+		textureMesh.transform.localScale = new Vector3(meshRatio*((float)texture.width/texture.height), meshRatio, meshRatio);
 	}
 
 	public void Crop()

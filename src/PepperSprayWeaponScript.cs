@@ -101,12 +101,10 @@ public class PepperSprayWeaponScript : SlashWeaponScript
 
     public override void DoSlash(GameObject iTouchedGO, Vector3 iBeganPos, Vector3 iEndedPos)
     {
-    	Vector3 objectPosition = iEndedPos;
-		Vector3 tempPosition = objectPosition;
+		Vector3 tempPosition = iEndedPos;
 		// Fixed z pulls the spray in front of other sprites.
 		tempPosition.z = -0.54f; //pull closer to the camera
 		
-		Vector3 offsetVector = new Vector3(dragOffset.x, dragOffset.y, 0);
 		tempPosition += transform.rotation*(Vector3)dragOffset;
 		
 		// Moving half the way each call smooths the drag and lags behind the finger.

@@ -21,9 +21,7 @@ public class PitchforkWeaponManager : WeaponManager
 		bool p2Null = !p1Null && p2 == null && maximumCount[level] >= 2;
 		bool p3Null = !p1Null && !p2Null && p3 == null && maximumCount[level] >= 3;
 	
-    	bool createNew = false;
-    	
-    	createNew = p1Null || p2Null || p3Null;
+    	bool createNew = p1Null || p2Null || p3Null;
 		
         // At the limit, a pitchfork is removed to make room; currentWeaponCount drops before the
         // new one adds to it.
@@ -68,9 +66,7 @@ public class PitchforkWeaponManager : WeaponManager
 	            currentWeaponCount++;
 	
 	            // Create Weapon
-	            Vector3 endPos = iEndedPos;
-            
-				ws.InitWeaponScript( iTouchedGO, endPos, (WeaponLevel)(GetWeaponLevel()) );
+				ws.InitWeaponScript( iTouchedGO, iEndedPos, (WeaponLevel)GetWeaponLevel() );
 	            LaunchWeapon(ws, iEndedPos - iBeganPos, iLaunchForce, tapToAutoAim);
 	        }
         }

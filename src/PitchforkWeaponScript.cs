@@ -99,9 +99,7 @@ public class PitchforkWeaponScript : PointTowardsBossActionMeleeWeapon
 				//detect if the point and the body are far
 				if((tip.transform.position - tip.GetComponent<HingeJoint>().connectedBody.gameObject.transform.position).sqrMagnitude > 0.15f)
 				{
-					GameObject explosionPS= null;
-					
-					explosionPS = explosionPSOnBossPrefab[weaponLevelInInt];
+					GameObject explosionPS = explosionPSOnBossPrefab[weaponLevelInInt];
 		            
 		            DoExplosion( explosionPS,
 		                         explosionForce,
@@ -197,10 +195,9 @@ public class PitchforkWeaponScript : PointTowardsBossActionMeleeWeapon
 		
 		isStabbed = true;
 		
-		Vector3 newWeapPos = transform.position;
 		// Offsets the weapon from the hit part's centre by 1.4 times the gap to its own centre, to
 		// sink it into the part.
-		newWeapPos = iCollision.gameObject.transform.position + (transform.position - collider.bounds.center)*1.4f;
+		Vector3 newWeapPos = iCollision.gameObject.transform.position + (transform.position - collider.bounds.center)*1.4f;
 		transform.position = newWeapPos;
 	
 		// As a trigger it passes through the boss while held by the joints.

@@ -358,9 +358,7 @@ public class ServerHandler : MonoBehaviour
 		form.AddField("totalIAPSpending",playerInfo.totalIAPSpending.ToString());
 		form.AddField("totalIAPSpendingInUSD",playerInfo.totalIAPSpendingInUSD.ToString());
 
-		bool isTestUser = GameModel.isTestMode;
-		
-		form.AddField("isTestUser",isTestUser.ToString());
+		form.AddField("isTestUser",GameModel.isTestMode.ToString());
 		form.AddField("isJailBroken",playerInfo.isJailBroken.ToString());
 		
 		//Chest Game
